@@ -1,15 +1,12 @@
 using System;
 
 using Android.Content;
-using Android.Media;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Gms.Ads;
 using Android.Gms.Ads.Reward;
 using Com.Unity3d.Ads.Android;
-using Com.Unity3d.Ads.Android.View;
-using Com.Unity3d.Ads.Android.Webview;
 using Java.Lang;
 
 

@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Facebook;
-using Xamarin.Facebook.AppLinks;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Shared

@@ -233,7 +233,7 @@ namespace Shared
             GamePlay.Instance.screenManager.skeletonRenderer.Begin();
             GamePlay.Instance.screenManager.skeletonRenderer.Draw(skeleton);
             GamePlay.Instance.screenManager.skeletonRenderer.End();
-            var camera = GamePlay.Instance.screenManager._camera.GetViewMatrix(Vector2.Zero);
+            var camera = GamePlay.Instance.screenManager._camera.GetViewMatrix(Microsoft.Xna.Framework.Vector2.Zero);
 
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, camera);
 

@@ -12,7 +12,6 @@ namespace Shared
 	using Xamarin.Facebook.Share.Model;
 	using Xamarin.Facebook.Share.Widget;
 	using Activity = Android.App.Activity;
-	using AudioEffect = Blast.AudioEffect;
 	internal sealed class GameSummary : GameScreen
 	{
 		public Texture2D gameSummaryImage;

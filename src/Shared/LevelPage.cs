@@ -19,8 +19,6 @@ using System.IO.IsolatedStorage;
 
 using Android.Content;
 
-using Toy_Pop.Shared;
-using Penguin_Rescue;
 using Shared.Helpers;
 
 namespace Shared
@@ -1394,7 +1392,7 @@ namespace Shared
                             }
                             else
                             {
-                                if (screenManager.screen_orientation == ScreenOrientation.Portrait)
+                                if (screenManager.screen_orientation == ScreenManager.Orientation.Portrait)
                                 {
                                     int w = (int)(_textures[2].Width * 0.70f);
                                     int h = (int)(_textures[2].Height * 0.70f);

@@ -9,13 +9,9 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Input.Touch;
 using Shared.Helpers;
 using Toy_Blast;
-using MonoGame.Extended.Animations.SpriteSheets;
-using MonoGame.Extended.Animations;
-using MonoGame.Extended.ViewportAdapters;
 using TweenEngine;
 using TweenAccesors;
 using Toy_Blast.Code_Files;
-using ClassLibrary1;
 
 
 

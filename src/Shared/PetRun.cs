@@ -91,7 +91,7 @@ namespace Shared
             screenManager.skeletonRenderer.Draw(skeleton);
             screenManager.skeletonRenderer.End();
             
-            var view = screenManager._camera.GetViewMatrix(Vector2.Zero);
+            var view = screenManager._camera.GetViewMatrix(Microsoft.Xna.Framework.Vector2.Zero);
             spriteBatch.Begin(transformMatrix: view);
         }
 

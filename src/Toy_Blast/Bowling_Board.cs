@@ -323,14 +323,14 @@ namespace Toy_Blast
                     // board starts 10 px right and eases back to 0 over 0.3 s.
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween);
                     _tween.Location = new Vector2(10f, 0);
-                    TweenAccesors.Tween.to(_tween, 2, 0.3f).ease(TweenEngine.TweenEquations.easeOutBack).target(
+                    TweenEngine.Tween.to(_tween, 2, 0.3f).ease(TweenEngine.TweenEquations.easeOutBack).target(
                         0f, 0f).start(GamePlay.Instance.screenManager.tweenManager);
 
 
                     // Pins start 15 px right and take 0.4 s, so they settle after the board.
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween_pin);
                     _tween_pin.Location = new Vector2(15f, 0);
-                    TweenAccesors.Tween.to(_tween_pin, 2, 0.4f).ease(TweenEngine.TweenEquations.easeOutBack).target(
+                    TweenEngine.Tween.to(_tween_pin, 2, 0.4f).ease(TweenEngine.TweenEquations.easeOutBack).target(
                         0f, 0f).start(GamePlay.Instance.screenManager.tweenManager);
 
                     if (_listOfPins.Count == 0)

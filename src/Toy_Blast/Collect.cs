@@ -43,7 +43,7 @@ namespace Toy_Blast
 
             current = new Vector2(current_pos.X, current_pos.Y);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             scale = 0;
             score = 1;
 
@@ -128,7 +128,7 @@ namespace Toy_Blast
 
             current = new Vector2(current_pos.X, current_pos.Y);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             this.scale = 0;
             score = 1;
 
@@ -176,7 +176,7 @@ namespace Toy_Blast
             current = new Vector2(GamePlay.leftGap + col * GamePlay.imageWidth, GamePlay.upperGap + row * GamePlay.imageHeight) +
                 new Vector2(GamePlay.imageWidth / 2, GamePlay.imageHeight / 2);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             this.scale = 0;
             score = 1;
 
@@ -209,7 +209,7 @@ namespace Toy_Blast
             current = new Vector2(GamePlay.leftGap + col * GamePlay.imageWidth, GamePlay.upperGap + row * GamePlay.imageHeight) +
                 new Vector2(GamePlay.imageWidth / 2, GamePlay.imageHeight / 2);
             final = GamePlay.Instance._list_of_target[position].position;
-            speed = Vector2.Distance(current, final) / 50;
+            speed = Microsoft.Xna.Framework.Vector2.Distance(current, final) / 50;
             scale = 0;
             score = 1;
 

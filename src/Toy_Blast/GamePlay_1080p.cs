@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
-using MonoGame.Extended.TextureAtlases;
 using SpriteReader;
 using Spine;
 using TweenAccesors;

@@ -4,7 +4,6 @@ using Shared;
 using TweenAccesors;
 using TweenEngine;
 using Toy_Blast.Code_Files;
-using TweenEngine.Path;
 
 namespace Toy_Blast
 {

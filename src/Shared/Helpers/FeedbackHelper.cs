@@ -7,7 +7,6 @@ using Xamarin.Facebook.Login;
 using Xamarin.Facebook.Login.Widget;
 using Xamarin.Facebook.Share.Model;
 using Xamarin.Facebook.Share.Widget;
-using Xamarin.Facebook.Messenger;
 
 
 namespace Shared.Helpers
