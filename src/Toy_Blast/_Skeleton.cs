@@ -144,7 +144,14 @@ namespace Toy_Blast
         bool CheckSimpleBlock(int row, int col) => false;
         public bool ResourcesToCollect(string key, out int targetIndex) { targetIndex = -1; return false; }
         void Initialize_Achievement(int id) { }
-        public void LoadAssetOnThread() { SplashScreen.progressvalue = 100; }
+        public void LoadAssetOnThread()
+        {
+            for (int i = 0; i < _assets.Length; i++) _assets[i] = LoadAsset<Texture2D>("gamePage\\" + i);
+            for (int i = 0; i < SpriteArray.Length; i++) SpriteArray[i] = LoadAsset<Texture2D>("SpriteArray\\" + i);
+            GameSummary.Instance.gameSummaryImage = LoadAsset<Texture2D>("gamePage\\summary");
+            GameSummary.Instance.effect = LoadAsset<Texture2D>("gamePage\\effect");
+            SplashScreen.progressvalue = 100;
+        }
         public void RewardUserMoves() { }
         public void UserClosedVideoWithoutReward() { }
     }

@@ -55,12 +55,21 @@ namespace Microsoft.Xna.Framework
             game.Window.KeyDown += (s, e) => { if (e.Key == Keys.Escape) backAsked = true; };
         }
 
-        /// <summary>Puts the phone's screen under the running game.</summary>
+        /// <summary>The phone's screen, in pixels.</summary>
+        public const int ScreenWidth = 480, ScreenHeight = 800;
+
+        /// <summary>Puts the phone's screen under the running game: a window of the phone's size,
+        /// which is all the game sees of the display, as a phone's full screen is.</summary>
         public static void Attach()
         {
             var game = (Game)typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            if (game != null)
-                game.Components.Add(new Device(game));
+            if (game == null)
+                return;
+            var graphics = (GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager));
+            graphics.IsFullScreen = false;
+            graphics.PreferredBackBufferWidth = ScreenWidth;
+            graphics.PreferredBackBufferHeight = ScreenHeight;
+            game.Components.Add(new Device(game));
         }
 
         public override void Update(GameTime gameTime)
