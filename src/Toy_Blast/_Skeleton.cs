@@ -56,13 +56,6 @@ namespace Toy_Blast
         public void UpdatePosition(GameTime gameTime) { }
     }
 
-    public class AdRequest
-    {
-        public string CLickURL = "";
-        public AdRequest(ScreenManager owner, string s) { }
-        public void RequestAd() { }
-    }
-
     class LevelMatrix
     {
         public static LevelMatrix Instance { get; } = new LevelMatrix();

@@ -163,3 +163,13 @@ namespace Com.Unity3d.Ads.Android
     }
 }
 
+
+namespace HouseAds
+{
+    /// <summary>The game's own ad server, which is not here: it has no house banner to give.</summary>
+    public static class AdServer
+    {
+        /// <summary>The click URL of a house banner for the placement, or null when there is none.</summary>
+        public static string RequestBanner(string placement) { return null; }
+    }
+}
