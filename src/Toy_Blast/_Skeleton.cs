@@ -69,12 +69,6 @@ namespace Toy_Blast
         public void Level(int id) { }
     }
 
-    sealed class PowerAddScreen : GameScreen
-    {
-        public static PowerAddScreen Instance { get; } = new PowerAddScreen();
-        public int _selected_power;
-    }
-
     class ImageMapping { public string image_name; public int texture_index; public float scale; }
 
     sealed partial class GamePlay
