@@ -42,20 +42,6 @@ namespace Toy_Blast
         public void UpdateTillEnd() { }
     }
 
-    class SpineAnimation
-    {
-        public SpineAnimation(Vector2 pos, string a, string b) { }
-        public SpineAnimation(Vector2 pos, string a, string b, bool loop) { }
-        public SpineAnimation(Vector2 pos, string a, int i, int j, bool loop) { }
-        public SpineAnimation(string a, bool loop) { }
-        public void Initialize(bool a, bool b) { }
-        public void Draw(SpriteBatch spriteBatch, ScreenManager screenManager, Vector2 position) { }
-        public void Draw(GameTime gameTime, SpriteBatch spriteBatch, ScreenManager screenManager, Vector2 position) { }
-        public void SetAnimation(int index, bool loop) { }
-        public void UpdateSlow(GameTime gameTime) { }
-        public void UpdatePosition(GameTime gameTime) { }
-    }
-
     public class AdRequest
     {
         public string CLickURL = "";
