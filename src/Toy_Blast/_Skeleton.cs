@@ -42,20 +42,6 @@ namespace Toy_Blast
         public void UpdateTillEnd() { }
     }
 
-    class SpineAnimation
-    {
-        public SpineAnimation(Vector2 pos, string a, string b) { }
-        public SpineAnimation(Vector2 pos, string a, string b, bool loop) { }
-        public SpineAnimation(Vector2 pos, string a, int i, int j, bool loop) { }
-        public SpineAnimation(string a, bool loop) { }
-        public void Initialize(bool a, bool b) { }
-        public void Draw(SpriteBatch spriteBatch, ScreenManager screenManager, Vector2 position) { }
-        public void Draw(GameTime gameTime, SpriteBatch spriteBatch, ScreenManager screenManager, Vector2 position) { }
-        public void SetAnimation(int index, bool loop) { }
-        public void UpdateSlow(GameTime gameTime) { }
-        public void UpdatePosition(GameTime gameTime) { }
-    }
-
     class LevelMatrix
     {
         public static LevelMatrix Instance { get; } = new LevelMatrix();
@@ -137,6 +123,8 @@ namespace Toy_Blast
             for (int i = 0; i < SpriteArray.Length; i++) SpriteArray[i] = LoadAsset<Texture2D>("SpriteArray\\" + i);
             GameSummary.Instance.gameSummaryImage = LoadAsset<Texture2D>("gamePage\\summary");
             GameSummary.Instance.effect = LoadAsset<Texture2D>("gamePage\\effect");
+            foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Content", "Spine"), "*.json"))
+                _skeletonData[System.IO.Path.GetFileNameWithoutExtension(file)] = new Spine.SkeletonJson().ReadSkeletonData(file);
             SplashScreen.progressvalue = 100;
         }
         public void RewardUserMoves() { }
