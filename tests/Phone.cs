@@ -115,6 +115,14 @@ public sealed class Phone : IDisposable
         Wait(0.05f);
     }
 
+    /// <summary>Waits until the UI thread has done what was posted to it.</summary>
+    public void UiIdle()
+    {
+        var done = new ManualResetEventSlim();
+        Activity.RunOnUiThread(done.Set);
+        Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+    }
+
     /// <summary>The phone's Back key, as ScreenManager takes it from the GamePad.</summary>
     public void Back() { Run(() => ScreenManager._instance.onBackKey()); }
 

@@ -32,7 +32,12 @@ public class PhoneEventsTests
         var db = new DatabaseHelperClass();
         db.UpdateInfo(4, launchCount);
         db.UpdateInfo(3, reviewed);
-        phone.Run(() => { MainPage.GetCScoreList(); FeedbackHelper.Default.Initialise(ScreenManager._instance, false); });
+        phone.Run(() =>
+        {
+            FeedbackHelper.Default.State = FeedbackState.None;
+            MainPage.GetCScoreList();
+            FeedbackHelper.Default.Initialise(ScreenManager._instance, false);
+        });
     }
 
     [Fact]

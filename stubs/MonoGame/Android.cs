@@ -1,4 +1,4 @@
-// Stand-in for MonoGame's Android parts (AndroidGameActivity, Game.Activity, GamerServices) and
+// Stand-in for MonoGame's Android parts (AndroidGameActivity, Game.Activity) and
 // for the phone itself: its touch screen and its Back button.
 using System;
 using System.Reflection;
