@@ -1547,6 +1547,7 @@ namespace Shared
         {
             if (isPlayScreen)
             {
+                isTap = false;
                 isPlayScreen = false;
                 return;
             }
