@@ -1,4 +1,5 @@
 using System.Reflection;
+using Microsoft.Xna.Framework;
 using Shared;
 using Xunit;
 
@@ -50,10 +51,18 @@ public class LevelPageTests
     }
 
     [Fact]
-    public void ALockedLevelDoesNothingAndTheArrowsChangeEpisode()
+    public void DragScrollsWithinTheMapALockedLevelDoesNothingAndTheArrowsChangeEpisode()
     {
         OpenMap();
         phone.Back();
+        phone.Touch(240, 300, new Vector2(0, 60), new Vector2(0, 60), new Vector2(0, 60));
+        float scrolled = phone.Run(() => Field<float>("CurrentYCord"));
+        Assert.InRange(scrolled, 1f, 200f);
+        for (int i = 0; i < 4; i++)
+            phone.Touch(240, 100, new Vector2(0, 200), new Vector2(0, 200), new Vector2(0, 200));
+        Assert.Equal(200f, phone.Run(() => Field<float>("CurrentYCord")));
+        phone.Touch(240, 700, new Vector2(0, -300), new Vector2(0, -300), new Vector2(0, -300));
+        Assert.Equal(0f, phone.Run(() => Field<float>("CurrentYCord")));
         phone.Tap(249, 604);
         Assert.False(PanelOpen());
         Assert.Equal(1, phone.Run(() => Field<int>("current_episode")));

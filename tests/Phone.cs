@@ -101,8 +101,9 @@ public sealed class Phone : IDisposable
     static readonly MethodInfo addTouch = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.NonPublic | BindingFlags.Static, null,
         new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) }, null);
 
-    /// <summary>A finger's tap at the point (x,y) of the 480x800 screen, then a frame to take it.</summary>
-    public void Tap(float x, float y)
+    /// <summary>A finger touching down at the point (x,y) of the 480x800 screen, moving through
+    /// the given steps and lifting, then a frame to take it.</summary>
+    public void Touch(float x, float y, params Vector2[] moves)
     {
         Run(() =>
         {
@@ -110,10 +111,14 @@ public sealed class Phone : IDisposable
             var viewport = ScreenManager._instance.GraphicsDevice.Viewport;
             Vector2 at = Vector2.Transform(new Vector2(x, y), camera.GetViewMatrix(Vector2.Zero)) + new Vector2(viewport.X, viewport.Y);
             addTouch.Invoke(null, new object[] { 1, TouchLocationState.Pressed, at, false });
+            foreach (var move in moves)
+                addTouch.Invoke(null, new object[] { 1, TouchLocationState.Moved, at += move, false });
             addTouch.Invoke(null, new object[] { 1, TouchLocationState.Released, at, false });
         });
         Wait(0.05f);
     }
+
+    public void Tap(float x, float y) { Touch(x, y); }
 
     /// <summary>Waits until the UI thread has done what was posted to it.</summary>
     public void UiIdle()
