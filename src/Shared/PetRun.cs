@@ -25,6 +25,7 @@ namespace Shared
         public PetRun(string index, float x, float y)
         {
             _position = new Vector2(x, y);
+            Toy_Name = index;
             bool isFlip = false;
             // A pet starting in the left half walks right, is mirrored, and starts 50 px further
             // right.
