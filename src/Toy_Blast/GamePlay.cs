@@ -108,11 +108,11 @@ namespace Toy_Blast
         /// <summary>
         /// The five in-game boosters, unlocked (kept in DB row 4) and their charges in
         /// MainPage._power_count (DB row 2): 0 hammer, 1 rocket, 2 bomb, 3 colour blast, 4 five
-        /// more moves. Each unlocks with one charge on reaching its level.
+        /// more moves. Each unlocks with one charge on reaching its level. Their icons are the
+        /// frames Power_0 to Power_4.
         /// </summary>
         public bool[] is_power_active = new bool[5];
         int[] _power_unlock_level = { 5, 10, 15, 20, 25 };
-        string[] _booster_images = { "Booster_Hammer", "Booster_Rocket", "Booster_Bomb", "Booster_Color", "Booster_Moves" };
         /// <summary>The booster waiting for a tap on the board, or -1.</summary>
         int _selected_booster = -1;
         SpineAnimation _hammer_animation;

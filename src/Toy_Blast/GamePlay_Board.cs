@@ -325,6 +325,12 @@ namespace Toy_Blast
             return key.StartsWith("Move_Block") ? key[key.Length - 1] - '0' : 0;
         }
 
+        /// <summary>The colour digit of a colour blast piece.</summary>
+        static int BlastColor(string key)
+        {
+            return key[key.Length - 1] - '0';
+        }
+
         public static bool IsPowerPiece(string key)
         {
             return key == "Move_Vertical_Blast" || key == "Move_Horizontal_Blast" || key == "Move_Bomb_Blast" || key.StartsWith("Move_Color_Blast");
@@ -430,7 +436,7 @@ namespace Toy_Blast
                 else if (key == "Move_Bomb_Blast")
                     BombGemDeletion(row, col, true);
                 else
-                    ColorBlastCode(row, col, BlockColor(key) + "");
+                    ColorBlastCode(row, col, BlastColor(key) + "");
                 return;
             }
 
@@ -441,7 +447,7 @@ namespace Toy_Blast
                 string mate = _matrix[p.X, p.Y];
                 int kind = PowerKind(mate);
                 if (kind == 3 && color == -1)
-                    color = BlockColor(mate);
+                    color = BlastColor(mate);
                 if (kind > first)
                 {
                     second = first;
@@ -524,7 +530,7 @@ namespace Toy_Blast
             else if (key == "Move_Bomb_Blast")
                 BombGemDeletion(row, col, true);
             else
-                ColorBlastCode(row, col, BlockColor(key) + "");
+                ColorBlastCode(row, col, BlastColor(key) + "");
         }
 
         /// <summary>

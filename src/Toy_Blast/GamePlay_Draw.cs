@@ -110,7 +110,7 @@ namespace Toy_Blast
                 spriteBatch.Draw(slot, position, null, Color.White, 0, new Vector2(slot.Width / 2, slot.Height / 2), 0.8f, SpriteEffects.None, 0);
                 if (!is_power_active[i])
                     continue;
-                SpriteReader.SpriteFrame icon = _sprites[_booster_images[i]];
+                SpriteReader.SpriteFrame icon = _sprites["Power_" + i];
                 spriteBatch.Draw(_assets[(int)TextureAtlases.GameSpriteSheet], position, icon._source, Color.White, icon.angle, icon.center, 0.75f, SpriteEffects.None, 0);
                 if (_selected_booster == i)
                     spriteBatch.Draw(_assets[9], position + new Vector2(22, 22), null, Color.White, 0, new Vector2(_assets[9].Width / 2, _assets[9].Height / 2), 0.6f, SpriteEffects.None, 0);
