@@ -138,7 +138,7 @@ namespace Toy_Blast
 
         // The layout of the screen around the board, per orientation.
         Rectangle _goal_panel, _moves_panel;
-        Vector2 _score_position, _panda_position, _video_position;
+        Vector2 _score_position, _stars_position, _panda_position, _video_position;
         Vector2[] _booster_position = new Vector2[5];
         #endregion
 
@@ -234,7 +234,6 @@ namespace Toy_Blast
         /// </summary>
         public override void Initialize()
         {
-            myGestureType = GestureType.Tap;
             _listOfMatchedBlock.Clear();
             line_Bullets.Clear();
             _listOfCollect.Clear();
@@ -289,15 +288,21 @@ namespace Toy_Blast
             base.ReInitialize();
         }
 
+        /// <summary>
+        /// The assets are already loaded by LoadAssetOnThread; only the panda is built here, once
+        /// its skeleton is in. The gestures are set here and not in Initialize, which LevelPage
+        /// also calls while the map (with its drags) is showing.
+        /// </summary>
         public override void LoadContent()
         {
+            myGestureType = GestureType.Tap;
             panda_game = new GamePets("panda");
             base.LoadContent();
         }
 
         /// <summary>
-        /// The board is laid out again for the new orientation, and the goals, boards and
-        /// summary positions follow it.
+        /// The board is laid out again for the new orientation; each goal takes the place of its
+        /// slot there (a new Target of the same kind tells it), and the bowling boards follow.
         /// </summary>
         public override void UpdateConfiguration()
         {
@@ -347,6 +352,7 @@ namespace Toy_Blast
                 _goal_panel = new Rectangle(8, 180, 160, 120);
                 _moves_panel = new Rectangle(38, 20, 100, 120);
                 _score_position = new Vector2(12, 315);
+                _stars_position = new Vector2(40, 360);
                 _panda_position = new Vector2(100, 470);
                 _video_position = new Vector2(170, 40);
                 for (int i = 0; i < 5; i++)
@@ -361,6 +367,7 @@ namespace Toy_Blast
                 _goal_panel = new Rectangle(12, 34, 160, 124);
                 _moves_panel = new Rectangle(186, 34, 104, 124);
                 _score_position = new Vector2(16, 166);
+                _stars_position = new Vector2(196, 178);
                 _panda_position = new Vector2(385, 190);
                 _video_position = new Vector2(440, 40);
                 for (int i = 0; i < 5; i++)

@@ -100,7 +100,7 @@ namespace Toy_Blast
             {
                 bool earned = i == 0 ? level_state == LevelState.Bonus || level_state == LevelState.Won : levelScore >= _star_scores[i - 1];
                 Texture2D star = LevelPage.star[earned ? 0 : 1];
-                spriteBatch.Draw(star, _score_position + new Vector2(180 + i * 26, 12), null, Color.White, 0, new Vector2(star.Width / 2, star.Height / 2), 0.4f, SpriteEffects.None, 0);
+                spriteBatch.Draw(star, _stars_position + new Vector2(i * 26, 0), null, Color.White, 0, new Vector2(star.Width / 2, star.Height / 2), 0.4f, SpriteEffects.None, 0);
             }
 
             for (int i = 0; i < _booster_position.Length; i++)
