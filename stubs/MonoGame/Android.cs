@@ -82,7 +82,7 @@ namespace Microsoft.Xna.Framework
                 SDL_JoystickUpdate();
             }
 
-            bool pressed = (SDL_GetMouseState(out int x, out int y) & 1) != 0 && Game.IsActive;
+            bool pressed = (SDL_GetMouseState(out int x, out int y) & 1) != 0;
             var at = new Vector2(x, y);
             if (pressed && !fingerDown)
                 Touch(TouchLocationState.Pressed, at);
