@@ -293,7 +293,7 @@ namespace Toy_Blast
                 case 2:
                     if (key == "None" || key == "Blank")
                         return;
-                    new Block(row, col, "").DeleteBlockFromList(row, col, true);
+                    new Block(row, col, "").DeleteBlockFromList(row, col, false);
                     BombGemDeletion(row, col, false);
                     break;
                 case 3:
