@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>The Facebook login and the cloud save's merge on the first login of a launch.</summary>
 [Collection("phone")]
-public class FacebookTests
+public class FacebookTests : System.IDisposable
 {
     readonly Phone phone;
     FacebookIntegration facebook { get { return phone.Activity.myfacebookvar; } }
@@ -25,6 +25,13 @@ public class FacebookTests
             phone.Activity.myfacebookvar = new FacebookIntegration(phone.Activity);
             phone.Activity.myfacebookvar.FaceBookInitialization();
         });
+    }
+
+    /// <summary>The player closes the login's message.</summary>
+    public void Dispose()
+    {
+        if (phone.Run(() => facebook.fb_login_start))
+            phone.Tap(250, 500);
     }
 
     /// <summary>What an earlier run uploaded for the stand-in user.</summary>
