@@ -233,15 +233,16 @@ public class BoardTests : IDisposable
         }
     }
 
-    /// <summary>The pieces a power piece clears all count toward their goals: those of colour 1
-    /// must all go, those of colour 2 must stay.</summary>
+    /// <summary>A tap on the power piece in the middle spends a move, and the pieces it clears all
+    /// count toward their goals: those of colour 1 must all go, those of colour 2 must stay.</summary>
     void Fire(int cleared, params string[] board)
     {
         phone.Set(board);
         phone.Goals((R.Move_Block_One, 30), (R.Move_Block_Two, 30));
+        int moves = phone.Run(() => GamePlay.moves);
         phone.TapCell(3, 3);
         phone.Settle();
-        Assert.Equal((30 - cleared, 30), phone.Run(() => (Goal(0).Target_count, Goal(1).Target_count)));
+        Assert.Equal((30 - cleared, 30, moves - 1), phone.Run(() => (Goal(0).Target_count, Goal(1).Target_count, GamePlay.moves)));
     }
 
     [Fact]
