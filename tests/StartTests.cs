@@ -16,4 +16,14 @@ public class StartTests
         Assert.Same(MainPage.Instance, phone.Run(() => ScreenManager.updateableGameScreen));
         Assert.Equal(MediaState.Playing, phone.Run(() => MediaPlayer.State));
     }
+
+    [Fact]
+    public void ALaterStartKeepsTheSave()
+    {
+        var db = new DBHelper.DatabaseHelperClass();
+        db.UpdateInfo(4, "7");
+        db.CreateDatabase();
+        Assert.Equal(4, db.ReadModeInformation().Count);
+        Assert.Equal("7", db.ReadModeInformation()[0].Launch);
+    }
 }
