@@ -58,7 +58,7 @@ public class BoardTests : IDisposable
         db.UpdateMainLevel(savedLevel, 1);
         db.UpdatePowerInfo(5, 2, savedCoins, savedCoins);
         using (var sql = new SQLite.SQLiteConnection(Path.Combine(DatabaseHelperClass.DataFolder, "game.db3")))
-            sql.Execute("DELETE FROM tblStar WHERE Level IN ('1', '20')");
+            sql.Execute("DELETE FROM tblStar WHERE Level IN (?, ?)", "1", "20");
         foreach (var row in rows)
             if (row != null)
                 db.Insert(row);

@@ -67,8 +67,6 @@ public class BoosterTests : IDisposable
         return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
     }
 
-    GameScreen Screen() { return phone.Run(() => ScreenManager.updateableGameScreen); }
-
     /// <summary>The map, as the main page's play button opens it, and its start panel of level 40 at rest.</summary>
     void OpenPanel()
     {
@@ -83,14 +81,8 @@ public class BoosterTests : IDisposable
     void Play()
     {
         phone.Tap(240, 580);
-        Assert.Same(GamePlay.Instance, Screen());
-        Settle();
-    }
-
-    void Settle()
-    {
-        var quiet = typeof(GamePlay).GetMethod("IsBoardQuiet", BindingFlags.NonPublic | BindingFlags.Instance);
-        phone.Until(() => (bool)quiet.Invoke(GamePlay.Instance, null) && !(bool)Private(GamePlay.Instance, "canSetMoveindexMatrix"));
+        Assert.Same(GamePlay.Instance, phone.Screen());
+        phone.Settle();
     }
 
     /// <summary>Fills the board with cubes 3 and 4 in a checkerboard, then with the given cells.</summary>
@@ -107,12 +99,6 @@ public class BoosterTests : IDisposable
             foreach (var cell in cells)
                 GamePlay._matrix[cell.row, cell.col] = cell.key;
         });
-    }
-
-    void TapCell(int row, int col)
-    {
-        Vector2 at = phone.Run(() => GamePlay.CellCentre(row, col));
-        phone.Tap(at.X, at.Y);
     }
 
     void TapBooster(int i) { phone.Tap(48 + i * 96, 728); }
@@ -148,7 +134,7 @@ public class BoosterTests : IDisposable
         // A retry (as the pause box and the summary run it) rebuilds the level without the
         // booster, which was spent once.
         phone.Run(() => GamePlay.Instance.ReInitialize());
-        Settle();
+        phone.Settle();
         Assert.Equal(0, Count("Move_Vertical_Blast") + Count("Move_Horizontal_Blast"));
     }
 
@@ -165,24 +151,24 @@ public class BoosterTests : IDisposable
         TapSlot(0);
         TapSlot(0);
         TapSlot(2);
-        Assert.Same(LevelPage.Instance, Screen());
+        Assert.Same(LevelPage.Instance, phone.Screen());
         Assert.Equal(new[] { false, false, false }, phone.Run(() => LevelPage.Instance.selected_power.ToArray()));
 
         // An empty one opens the shop, which takes no apples that are not there.
         TapSlot(1);
-        Assert.Same(PowerAddScreen.Instance, Screen());
+        Assert.Same(PowerAddScreen.Instance, phone.Screen());
         Assert.Equal(6, phone.Run(() => PowerAddScreen.Instance._selected_power));
         Buy();
-        Assert.Same(PowerAddScreen.Instance, Screen());
+        Assert.Same(PowerAddScreen.Instance, phone.Screen());
         Assert.Equal((60, 0), phone.Run(() => (MainPage.TotalCoins, LevelPage.Instance._power_count[1])));
         Point close = phone.Run(() => new Point(LevelPage.Instance._textures[10].Width, LevelPage.Instance._textures[10].Height));
         phone.Tap(370 + close.X / 2, 305 + close.Y / 2);
-        Assert.Same(LevelPage.Instance, Screen());
+        Assert.Same(LevelPage.Instance, phone.Screen());
 
         phone.Run(() => MainPage.TotalCoins = Apples);
         TapSlot(1);
         Buy();
-        Assert.Same(LevelPage.Instance, Screen());
+        Assert.Same(LevelPage.Instance, phone.Screen());
         Assert.Equal((Apples - 100, 3), phone.Run(() => (MainPage.TotalCoins, LevelPage.Instance._power_count[1])));
         tblScore[] rows = Rows();
         Assert.Equal((Apples - 100 + "", "3", "0"), (rows[1].TotalCoin, rows[2].Launch, rows[2].TotalCoin));
@@ -209,7 +195,7 @@ public class BoosterTests : IDisposable
         TapBooster(0);
         // The swing lasts 0.6 s of game time, which here runs only through the steps.
         phone.Run(() => ScreenManager._instance.Enabled = false);
-        TapCell(4, 3);
+        phone.TapCell(4, 3);
         Assert.Equal((false, 1, "Move_Block1", 0), phone.Run(() => (GamePlay.Instance.canDetectTouch, GamePlay.Instance._listOfSpineAnimations.Count,
             GamePlay._matrix[4, 3], MainPage._power_count[0])));
         Assert.Equal("0", Rows()[1].Language);
@@ -222,12 +208,12 @@ public class BoosterTests : IDisposable
         phone.Run(() => ScreenManager._instance.Enabled = true);
 
         // With no charge left the hammer opens the shop on its own slot.
-        Settle();
+        phone.Settle();
         TapBooster(0);
-        Assert.Same(PowerAddScreen.Instance, Screen());
+        Assert.Same(PowerAddScreen.Instance, phone.Screen());
         Assert.Equal(0, phone.Run(() => PowerAddScreen.Instance._selected_power));
         Buy();
-        Assert.Same(GamePlay.Instance, Screen());
+        Assert.Same(GamePlay.Instance, phone.Screen());
         Assert.Equal((Apples - 100, 3), phone.Run(() => (MainPage.TotalCoins, MainPage._power_count[0])));
         Assert.Equal((Apples - 100 + "", "3"), (Rows()[1].TotalCoin, Rows()[1].Language));
         Assert.Equal(19, Goal(0));
@@ -242,25 +228,25 @@ public class BoosterTests : IDisposable
 
         SetBoard(Enumerable.Range(0, 8).Select(c => (0, c, "Move_Block1")).ToArray());
         TapBooster(1);
-        TapCell(0, 3);
-        Settle();
+        phone.TapCell(0, 3);
+        phone.Settle();
         Assert.Equal(12, Goal(0));
 
         // A rocket under the bomb goes off as well, along its row.
         SetBoard(Enumerable.Range(0, 9).Select(k => (4 + k / 3, 4 + k % 3, "Move_Block2")).Concat(Enumerable.Range(0, 8).Select(c => (5, c, "Move_Block2")))
             .Append((5, 5, "Move_Horizontal_Blast")).ToArray());
         TapBooster(2);
-        TapCell(5, 5);
-        Settle();
+        phone.TapCell(5, 5);
+        phone.Settle();
         Assert.Equal(7, Goal(1));
 
         // The colour blast waits for a cube: the brick neither takes it nor its charge.
         SetBoard((0, 0, "Move_Block2"), (2, 5, "Move_Block2"), (6, 1, "Move_Block2"), (7, 7, "Move_Block2"), (3, 3, "Fixed_Brick"));
         TapBooster(3);
-        TapCell(3, 3);
+        phone.TapCell(3, 3);
         Assert.Equal(1, phone.Run(() => MainPage._power_count[3]));
-        TapCell(2, 5);
-        Settle();
+        phone.TapCell(2, 5);
+        phone.Settle();
         Assert.Equal(3, Goal(1));
         Assert.Equal(moves, phone.Run(() => GamePlay.moves));
 
@@ -278,8 +264,8 @@ public class BoosterTests : IDisposable
         Play();
         int rows = phone.Run(() => GamePlay.rows);
         SetBoard((rows - 2, 0, "Move_Toy_One"), (rows - 1, 0, "Move_Block1"), (rows - 1, 1, "Move_Block1"));
-        TapCell(rows - 1, 1);
-        Settle();
+        phone.TapCell(rows - 1, 1);
+        phone.Settle();
         var pets = phone.Run(() => ((IList)Private(GamePlay.Instance, "_list_of_pets")).Cast<object>().ToArray());
         Assert.Single(pets);
         Assert.Equal(0, Count("Move_Toy"));

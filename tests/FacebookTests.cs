@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using DBHelper;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -11,27 +12,47 @@ using Xunit;
 public class FacebookTests : System.IDisposable
 {
     readonly Phone phone;
+    readonly tblScore[] saved = new DatabaseHelperClass().ReadModeInformation().ToArray();
+    readonly int level = MainPage.LevelNumber, coins = MainPage.TotalCoins;
     FacebookIntegration facebook { get { return phone.Activity.myfacebookvar; } }
 
     public FacebookTests(Phone phone)
     {
         this.phone = phone;
+        phone.Run(() => ScreenManager._instance.setCurrentScreen(MainPage.Instance));
+        Launch();
+    }
+
+    /// <summary>A new launch: the activity makes its Facebook part afresh, and the last one's
+    /// profile tracker is gone with the last process.</summary>
+    void Launch()
+    {
         phone.Run(() =>
         {
-            ScreenManager._instance.setCurrentScreen(MainPage.Instance);
             if (AccessToken.CurrentAccessToken != null)
                 Xamarin.Facebook.Login.LoginManager.Instance.LogOut();
-            // A new launch: the activity makes its Facebook part afresh.
+            ((ProfileTracker)typeof(FacebookIntegration).GetField("mprofileTracker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(facebook)).StopTracking();
+            FacebookIntegration.IsClientLoggedIn = false;
             phone.Activity.myfacebookvar = new FacebookIntegration(phone.Activity);
             phone.Activity.myfacebookvar.FaceBookInitialization();
         });
     }
 
-    /// <summary>The player closes the login's message.</summary>
+    /// <summary>The player closes the login's message; the save is put back.</summary>
     public void Dispose()
     {
         if (phone.Run(() => facebook.fb_login_start))
             phone.Tap(250, 500);
+        Launch();
+        phone.Run(() =>
+        {
+            var db = new DatabaseHelperClass();
+            db.UpdateInfoFromServer(saved[0].Level, saved[0].Sound, saved[0].Music, saved[0].Review);
+            foreach (var row in saved.Skip(1))
+                db.UpdatePowerInfoFromServer(row.Id, row.Language, row.Launch, row.Music, row.Review, row.Sound, row.TotalCoin);
+            MainPage.LevelNumber = level;
+            MainPage.TotalCoins = coins;
+        });
     }
 
     /// <summary>What an earlier run uploaded for the stand-in user.</summary>
@@ -94,8 +115,7 @@ public class FacebookTests : System.IDisposable
         phone.Until(() => CloudGlobal().StartsWith("12#"));
         Assert.Equal("12#0#0#0#40#", CloudGlobal().Substring(0, 12));
 
-        phone.Run(() => Xamarin.Facebook.Login.LoginManager.Instance.LogOut());
-        phone.Run(() => { phone.Activity.myfacebookvar = new FacebookIntegration(phone.Activity); phone.Activity.myfacebookvar.FaceBookInitialization(); });
+        Launch();
         Cloud(Global(12, 999));
         LogIn();
         Assert.Equal((12, 40), (MainPage.LevelNumber, MainPage.TotalCoins));

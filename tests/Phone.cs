@@ -20,6 +20,7 @@ public sealed class Phone : IDisposable
     public readonly Activity1 Activity;
     readonly BlockingCollection<Action> steps = new BlockingCollection<Action>();
     readonly StringWriter output = new StringWriter();
+    readonly TextWriter printer;
     readonly DialogAnswers answers = new DialogAnswers();
     bool stepping;
 
@@ -46,7 +47,7 @@ public sealed class Phone : IDisposable
         Directory.CreateDirectory(Folder);
         DBHelper.DatabaseHelperClass.DataFolder = Path.Combine(Folder, "data");
         Environment.SetEnvironmentVariable("PLAYFAB_DATA", Path.Combine(Folder, "cloud"));
-        Console.SetOut(TextWriter.Synchronized(output));
+        Console.SetOut(printer = TextWriter.Synchronized(output));
         Console.SetIn(answers);
         Activity = new Activity1();
         var phone = new Instrumentation();
@@ -137,7 +138,7 @@ public sealed class Phone : IDisposable
     /// <summary>What the game printed since the last call.</summary>
     public string Printed()
     {
-        lock (output)
+        lock (printer)
         {
             string text = output.ToString();
             output.GetStringBuilder().Clear();

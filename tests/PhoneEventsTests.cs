@@ -2,6 +2,7 @@ using Android.Content.Res;
 using DBHelper;
 using Shared;
 using Shared.Helpers;
+using Toy_Blast;
 using Xunit;
 
 /// <summary>What the phone tells the game: a rotation, and a new launch for the rate prompt.</summary>
@@ -19,10 +20,15 @@ public class PhoneEventsTests
     [Fact]
     public void RotationSwitchesTheScreensToTheLandscapeLayoutAndBack()
     {
+        int level = MainPage.LevelNumber;
+        phone.Play(1);
+        var portrait = phone.Run(() => (GamePlay.leftGap, GamePlay.upperGap));
         phone.Run(() => phone.Activity.OnConfigurationChanged(new Configuration { Orientation = Orientation.Landscape }));
-        Assert.Equal((ScreenManager.Orientation.Landscape, 800, 480), phone.Run(() => (ScreenManager._instance.screen_orientation, ScreenManager._instance.device_width, ScreenManager._instance.device_height)));
+        Assert.Equal((800, 480), phone.Run(() => (ScreenManager._instance.device_width, ScreenManager._instance.device_height)));
+        Assert.NotEqual(portrait, phone.Run(() => (GamePlay.leftGap, GamePlay.upperGap)));
         phone.Run(() => phone.Activity.OnConfigurationChanged(new Configuration { Orientation = Orientation.Portrait }));
-        Assert.Equal((ScreenManager.Orientation.Portrait, 480, 800), phone.Run(() => (ScreenManager._instance.screen_orientation, ScreenManager._instance.device_width, ScreenManager._instance.device_height)));
+        Assert.Equal(portrait, phone.Run(() => (GamePlay.leftGap, GamePlay.upperGap)));
+        phone.Run(() => { MainPage.LevelNumber = level; ScreenManager._instance.setCurrentScreen(MainPage.Instance); });
     }
 
     /// <summary>A start of the game as far as the rate prompt goes: the save is read, then the

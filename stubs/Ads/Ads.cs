@@ -8,8 +8,7 @@ namespace Android.Gms.Ads
 {
     public static class MobileAds
     {
-        public static string AppId { get; private set; }
-        public static void Initialize(Context context, string applicationCode) { AppId = applicationCode; }
+        public static void Initialize(Context context, string applicationCode) { }
         public static IRewardedVideoAd GetRewardedVideoAdInstance(Context context) { return new RewardedVideoAd(); }
     }
 
@@ -26,19 +25,15 @@ namespace Android.Gms.Ads
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public int Width { get; }
-        public int Height { get; }
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public class AdView : Android.Views.View
     {
         public AdSize AdSize { get; set; }
         public string AdUnitId { get; set; }
-        public bool IsLoaded { get; private set; }
         public AdView(Context context) : base(context) { }
-        public void LoadAd(AdRequest request) { IsLoaded = true; }
+        public void LoadAd(AdRequest request) { }
     }
 
     public class InterstitialAd
@@ -61,11 +56,7 @@ namespace Android.Gms.Ads
 
 namespace Android.Gms.Ads.Reward
 {
-    public interface IRewardItem
-    {
-        string Type { get; }
-        int Amount { get; }
-    }
+    public interface IRewardItem { }
 
     public interface IRewardedVideoAdListener
     {
@@ -88,11 +79,7 @@ namespace Android.Gms.Ads.Reward
 
     class RewardedVideoAd : IRewardedVideoAd
     {
-        class RewardItem : IRewardItem
-        {
-            public string Type { get { return "coins"; } }
-            public int Amount { get { return 1; } }
-        }
+        class RewardItem : IRewardItem { }
 
         string unitId;
         public IRewardedVideoAdListener RewardedVideoAdListener { get; set; }

@@ -100,11 +100,7 @@ namespace Android.Content
     public interface IDialogInterfaceOnCancelListener { void OnCancel(IDialogInterface dialog); }
     public interface IDialogInterfaceOnDismissListener { void OnDismiss(IDialogInterface dialog); }
 
-    public class DialogClickEventArgs : EventArgs
-    {
-        public int Which { get; }
-        public DialogClickEventArgs(int which) { Which = which; }
-    }
+    public class DialogClickEventArgs : EventArgs { }
 }
 
 namespace Android.Content.PM
@@ -166,12 +162,10 @@ namespace Android.Views
         public View(Context context) { }
         public virtual ViewStates Visibility { get; set; }
         public StatusBarVisibility SystemUiVisibility { get; set; }
-        public event EventHandler Click;
 
         public bool CallOnClick()
         {
             OnClick();
-            Click?.Invoke(this, EventArgs.Empty);
             return true;
         }
 
@@ -180,9 +174,8 @@ namespace Android.Views
 
     public class ViewGroup : View
     {
-        public readonly List<View> Children = new List<View>();
         public ViewGroup(Context context) : base(context) { }
-        public void AddView(View child) { Children.Add(child); }
+        public void AddView(View child) { }
 
         public class LayoutParams
         {
@@ -204,10 +197,9 @@ namespace Android.Widget
 {
     public class LinearLayout : ViewGroup
     {
-        public GravityFlags HorizontalGravity, VerticalGravity;
         public LinearLayout(Context context) : base(context) { }
-        public void SetHorizontalGravity(GravityFlags gravity) { HorizontalGravity = gravity; }
-        public void SetVerticalGravity(GravityFlags gravity) { VerticalGravity = gravity; }
+        public void SetHorizontalGravity(GravityFlags gravity) { }
+        public void SetVerticalGravity(GravityFlags gravity) { }
 
         public new class LayoutParams : ViewGroup.LayoutParams
         {
@@ -236,7 +228,6 @@ namespace Android.App
     public class Activity : Context
     {
         public Window Window { get; } = new Window();
-        public readonly List<View> ContentViews = new List<View>();
         /// <summary>Set once the activity has set its content view, that is once it shows.</summary>
         public readonly ManualResetEventSlim Shown = new ManualResetEventSlim();
         public bool IsInBackground { get; private set; }
@@ -245,7 +236,6 @@ namespace Android.App
         protected internal virtual void OnStart() { IsInBackground = false; }
         protected internal virtual void OnResume() { }
         protected internal virtual void OnPause() { }
-        protected internal virtual void OnStop() { }
         protected internal virtual void OnDestroy() { }
         protected internal virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnConfigurationChanged(Configuration newConfig) { }
@@ -254,13 +244,11 @@ namespace Android.App
         /// running game from here.</summary>
         public void SetContentView(View view)
         {
-            ContentViews.Clear();
-            ContentViews.Add(view);
             Microsoft.Xna.Framework.Device.Attach();
             Shown.Set();
         }
 
-        public void AddContentView(View view, ViewGroup.LayoutParams layoutParams) { ContentViews.Add(view); }
+        public void AddContentView(View view, ViewGroup.LayoutParams layoutParams) { }
 
         public void RunOnUiThread(Action action) { Looper.Post(action); }
         public void RunOnUiThread(Java.Lang.IRunnable runnable) { Looper.Post(runnable.Run); }
@@ -325,8 +313,8 @@ namespace Android.App
                     if (answer == null)
                         return dialog;
                     answer = answer.Trim();
-                    if (answer.Equals(positive, StringComparison.OrdinalIgnoreCase)) { onPositive?.Invoke(dialog, new DialogClickEventArgs(-1)); return dialog; }
-                    if (answer.Equals(negative, StringComparison.OrdinalIgnoreCase)) { onNegative?.Invoke(dialog, new DialogClickEventArgs(-2)); return dialog; }
+                    if (answer.Equals(positive, StringComparison.OrdinalIgnoreCase)) { onPositive?.Invoke(dialog, new DialogClickEventArgs()); return dialog; }
+                    if (answer.Equals(negative, StringComparison.OrdinalIgnoreCase)) { onNegative?.Invoke(dialog, new DialogClickEventArgs()); return dialog; }
                     if (answer == "" && cancelable) { dialog.Cancel(); return dialog; }
                 }
             }

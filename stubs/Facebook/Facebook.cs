@@ -10,8 +10,7 @@ namespace Xamarin.Facebook
 {
     public static class FacebookSdk
     {
-        public static bool IsInitialized { get; private set; }
-        public static void SdkInitialize(Context context) { IsInitialized = true; }
+        public static void SdkInitialize(Context context) { }
     }
 
     public class FacebookException : Java.Lang.Exception
@@ -31,8 +30,7 @@ namespace Xamarin.Facebook
     {
         public static Profile CurrentProfile { get; private set; }
         public string Id { get; }
-        public string Name { get; }
-        internal Profile(string id, string name) { Id = id; Name = name; }
+        internal Profile(string id) { Id = id; }
 
         /// <summary>The picture is a local placeholder image.</summary>
         public Android.Net.Uri GetProfilePictureUri(int width, int height)
@@ -87,14 +85,14 @@ namespace Xamarin.Facebook.Login
         public static LoginManager Instance { get; } = new LoginManager();
 
         /// <summary>The stand-in user that every login signs in.</summary>
-        public static string UserId = "1000", UserName = "Player";
+        public static string UserId = "1000";
 
         internal void LogIn(IFacebookCallback callback)
         {
             AccessToken.CurrentAccessToken = new AccessToken(UserId);
             callback?.OnSuccess(AccessToken.CurrentAccessToken);
             // As with the real SDK, the profile arrives after the login's result.
-            Profile.SetCurrent(new Profile(UserId, UserName));
+            Profile.SetCurrent(new Profile(UserId));
         }
 
         public void LogOut()
@@ -110,9 +108,8 @@ namespace Xamarin.Facebook.Login.Widget
     public class LoginButton : Android.Views.View
     {
         IFacebookCallback callback;
-        public IList<string> ReadPermissions { get; private set; }
         public LoginButton(Context context) : base(context) { }
-        public void SetReadPermissions(IList<string> permissions) { ReadPermissions = permissions; }
+        public void SetReadPermissions(IList<string> permissions) { }
         public void RegisterCallback(ICallbackManager callbackManager, IFacebookCallback callback) { this.callback = callback; }
 
         /// <summary>Logged out, a click logs in; logged in, it logs out.</summary>

@@ -27,8 +27,6 @@ namespace MonoGame.Extended.BitmapFonts
             this.scale = scale;
         }
 
-        public int LineHeight { get { return (int)(font.LineSpacing * scale); } }
-
         public Size2 MeasureString(string text)
         {
             Vector2 size = font.MeasureString(text) * scale;

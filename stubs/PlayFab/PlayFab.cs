@@ -12,8 +12,7 @@ namespace PlayFab
 {
     public class PlayFabError
     {
-        public string ErrorMessage { get; set; }
-        public override string ToString() { return ErrorMessage; }
+        public string ErrorMessage;
     }
 
     public class PlayFabResult<T> where T : class
@@ -43,7 +42,7 @@ namespace PlayFab
 
         static string PlayerFile(string id)
         {
-            return Path.Combine(DataFolder, (PlayFabSettings.TitleId ?? "title") + "_" + id + ".json");
+            return Path.Combine(DataFolder, id + ".json");
         }
 
         static Dictionary<string, string> Read(string id)
@@ -79,7 +78,7 @@ namespace PlayFab
                         Write(id, new Dictionary<string, string>());
                 }
                 player = id;
-                return new PlayFabResult<LoginResult> { Result = new LoginResult { PlayFabId = id } };
+                return new PlayFabResult<LoginResult> { Result = new LoginResult() };
             });
         }
 
@@ -126,10 +125,7 @@ namespace PlayFab.ClientModels
         public string TitleId;
     }
 
-    public class LoginResult
-    {
-        public string PlayFabId;
-    }
+    public class LoginResult { }
 
     public class GetUserDataRequest
     {

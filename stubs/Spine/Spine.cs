@@ -43,9 +43,6 @@ namespace Spine
     /// <summary>Reads {"animations": {"name": {"duration": seconds}, ...}}, keeping the file's order.</summary>
     public class SkeletonJson
     {
-        /// <summary>Scales the attachments of the real runtime; this data has none.</summary>
-        public float Scale { get; set; } = 1;
-
         public SkeletonData ReadSkeletonData(string path)
         {
             SkeletonData skeletonData = new SkeletonData();

@@ -330,20 +330,25 @@ namespace TweenEngine
     {
         readonly List<BaseTween> objects = new List<BaseTween>();
 
-        internal void add(BaseTween tween) { objects.Add(tween); }
+        // The game also starts tweens from the UI thread (a rewarded video's coins), so the list
+        // is used under its lock.
+        internal void add(BaseTween tween) { lock (objects) objects.Add(tween); }
 
         /// <summary>Advances everything by delta seconds.</summary>
         public void update(float delta)
         {
-            foreach (BaseTween tween in objects.ToArray())
-                if (!tween.isKilled) tween.update(delta);
-            objects.RemoveAll(t => t.isFinished);
+            lock (objects)
+            {
+                foreach (BaseTween tween in objects.ToArray())
+                    if (!tween.isKilled) tween.update(delta);
+                objects.RemoveAll(t => t.isFinished);
+            }
         }
 
         /// <summary>Stops, at once and with no callback, every tween of target and every timeline that holds one.</summary>
         public void killTarget(object target)
         {
-            objects.RemoveAll(t => t.containsTarget(target) && (t.isKilled = true));
+            lock (objects) objects.RemoveAll(t => t.containsTarget(target) && (t.isKilled = true));
         }
     }
 }

@@ -16,7 +16,6 @@ namespace MyCamera.ViewportAdapters
 
         public int VirtualWidth { get; }
         public int VirtualHeight { get; }
-        public BoxingMode BoxingMode { get; private set; }
 
         public BoxingViewportAdapter(GameWindow window, GraphicsDevice graphicsDevice, int virtualWidth, int virtualHeight)
         {
@@ -37,7 +36,6 @@ namespace MyCamera.ViewportAdapters
             int height = graphicsDevice.PresentationParameters.BackBufferHeight;
             scale = MathHelper.Min((float)width / VirtualWidth, (float)height / VirtualHeight);
             int boxWidth = (int)(VirtualWidth * scale + 0.5f), boxHeight = (int)(VirtualHeight * scale + 0.5f);
-            BoxingMode = boxWidth < width ? BoxingMode.Pillarbox : boxHeight < height ? BoxingMode.Letterbox : BoxingMode.None;
             graphicsDevice.Viewport = new Viewport((width - boxWidth) / 2, (height - boxHeight) / 2, boxWidth, boxHeight);
         }
 

@@ -18,9 +18,8 @@ namespace Toy_Blast.Code_Files
 
         /// <summary>
         /// Clears or damages the piece at (row, col). A bubble over the cell pops first. Toys are
-        /// never blasted, a bowling board loses one piece, and a power piece fires, except on
-        /// the rocket's own cell (is_own_cell), where it is only cleared. Everything else counts
-        /// toward its goal, scores 10 and leaves the cell blank.
+        /// never blasted, a bowling board loses one piece, and a power piece fires. Everything
+        /// else counts toward its goal, scores 10 and leaves the cell blank.
         /// </summary>
         public void DeleteBlockFromList(int row, int col, bool is_own_cell)
         {
@@ -36,7 +35,7 @@ namespace Toy_Blast.Code_Files
                 game.HitBoard(row, col, "");
                 return;
             }
-            if (!is_own_cell && GamePlay.IsPowerPiece(key))
+            if (GamePlay.IsPowerPiece(key))
             {
                 game.FireHitPower(row, col);
                 return;
