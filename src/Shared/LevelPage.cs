@@ -1277,7 +1277,7 @@ namespace Shared
                     }
                 }
                 else
-                    spriteBatch.Draw(_textures[3], Vector2(158 + i * 80, 490) + gameSummaryPosition, null, 
+                    spriteBatch.Draw(_textures[14], Vector2(158 + i * 80, 490) + gameSummaryPosition, null, 
                         Color.White, 0.0f, new Vector2(_textures[14].Width / 2, _textures[14].Height / 2), 0.75f + bounce_distance, SpriteEffects.None, 0.0f);
             }
 
