@@ -113,6 +113,18 @@ public class BoardTests : IDisposable
     }
 
     [Fact]
+    public void AWinBelowTheLevelsBestKeepsTheBestStarsAndScoreInTheSave()
+    {
+        new DatabaseHelperClass().Insert(new tblStar("1", "3", "999999"));
+        phone.Run(() => (MainPage.Instance.adventure_starList_[0], MainPage.Instance.score_list[0]) = (3, 999999));
+        phone.Play(1);
+        phone.Win();
+        Assert.Equal(2, phone.Run(() => GamePlay.levelStar));
+        var row = new DatabaseHelperClass().ReadLevelInfo(1);
+        Assert.Equal(("3", "999999"), (row.Star, row.Score));
+    }
+
+    [Fact]
     public void TheSummarysNextButtonOffersTheRatePromptAfterTheTwentiethLevel()
     {
         phone.Play(20);

@@ -247,6 +247,7 @@ namespace Shared
         /// <param name="args">Arguments.</param>
         private void WebClient_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs args)
         {
+            ((WebClient)sender).Dispose();
             try
             {
                 // A cancelled or failed download leaves profilePicture unchanged; decode errors

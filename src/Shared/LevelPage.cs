@@ -674,6 +674,7 @@ namespace Shared
 
             int last_level = initialNumber_of_page + actualLevel;
             Vector2 initialPos = Vector2(0, 0);
+            CurrentYCord = 0;
             // There are 16 map layouts and backgrounds. Episodes beyond 16 reuse them cyclically,
             // so episode 17 uses layout 0.
             AddLevelPositions((current_episode - 1) % 16);
@@ -707,7 +708,6 @@ namespace Shared
                 icon_transparency = 0.0f;
             }
             isTap = false;
-            CurrentYCord = 0;
             // Background name follows the same modulo 16 as the layout, so the picture and the
             // button positions always match.
             Load_BackGround("Episode_" + ((current_episode - 1) % 16) + ".jpg");
@@ -717,6 +717,7 @@ namespace Shared
         {
             using (Stream s = Activity1._instance.Assets.Open(path))
             {
+                _backGround?.Dispose();
                 _backGround = Texture2D.FromStream(screenManager.GraphicsDevice, s);
             }
             // Largest scroll offset: the part of the background taller than the screen. The scroll

@@ -289,7 +289,7 @@ namespace Shared
                
                 else if (screenManager._activiy.myfacebookvar.fb_login_start)
                 {
-                    if (screenManager._activiy.myfacebookvar.is_successful_connected && screenManager.checkPoints(Rectangle((Device_Width - 160) / 2+10, 470, 160, 60)))
+                    if (screenManager._activiy.myfacebookvar.is_successful_connected && screenManager.checkPoints(Rectangle((Device_Width - 160) / 2, 490, 160, 60)))
                     {
                         screenManager._activiy.myfacebookvar.fb_login_start = false;
                         screenManager._activiy.myfacebookvar.connecting_status = "";
@@ -822,10 +822,8 @@ namespace Shared
                     }
 
                     DatabaseHelperClass objDatabaseHelper = new DatabaseHelperClass();
-                    // The in-memory lists keep the best star and score, but the database update
-                    // writes this run's values even when they are lower. A later reload can
-                    // therefore show a worse result than memory did.
-                    objDatabaseHelper.UpdateLevelInfo(GamePlay.levelNumber.ToString(), GamePlay.levelStar.ToString(), GamePlay.levelScore.ToString());
+                    // The database keeps the same best star and score as the in-memory lists.
+                    objDatabaseHelper.UpdateLevelInfo(GamePlay.levelNumber.ToString(), Instance.adventure_starList_[GamePlay.levelNumber - 1].ToString(), Instance.score_list[GamePlay.levelNumber - 1].ToString());
                 }
 
 

@@ -291,7 +291,7 @@ namespace Toy_Blast
             {
                 // The scale is set at once, with no tween, so the object starts small before it
                 // moves.
-                Tween.set(_tweenObject, 3).target(0.2f, 0.2f);
+                Tween.set(_tweenObject, 3).target(0.2f, 0.2f).start(screenManager.tweenManager);
                 Tween.to(_tweenObject, 1, 0.5f).target(pos.X, pos.Y).Delay(delay).
                     ease(TweenEquations.easeInBack).
                 start(screenManager.tweenManager);
@@ -318,9 +318,7 @@ namespace Toy_Blast
                     }
                 }
             }
-            // The height uses imageHeight * cols, so the strip matches the board height only when
-            // rows equals cols.
-            spriteBatch.Draw(gameBackground, Rectangle(0, upperGap, leftGap, imageHeight * cols), Rectangle(gameBackgroundSource.X, gameBackgroundSource.Y + upperGap, leftGap, imageHeight * cols), Color.White);
+            spriteBatch.Draw(gameBackground, Rectangle(0, upperGap, leftGap, imageHeight * rows), Rectangle(gameBackgroundSource.X, gameBackgroundSource.Y + upperGap, leftGap, imageHeight * rows), Color.White);
         }
 
         /// <summary>
@@ -582,6 +580,7 @@ namespace Toy_Blast
         {
             AudioManager.PlayEffect("TNTBig");
             _xml_animations.Add(new Xml_Animation(row, col, "big_bomb", true));
+            int first = _listOfMatchedBlock.Count;
             for (int i = row - 2; i <= row + 2; i++)
             {
                 for (int j = col - 2; j <= col + 2; j++)
@@ -597,9 +596,9 @@ namespace Toy_Blast
                 }
             }
 
-            // This empties all of _listOfMatchedBlock, including entries that were added before
-            // this blast.
-            for (int i = 0; i < _listOfMatchedBlock.Count; i++)
+            // Only the cells that this blast added are cleared; cells queued by rockets, also by
+            // those that it fires, stay for them.
+            for (int i = first; i < _listOfMatchedBlock.Count && _listOfMatchedBlock[i].attaching_object == ""; i++)
             {
                 _listOfMatchedBlock[i].DeleteBlockFromList(_listOfMatchedBlock[i].Row, _listOfMatchedBlock[i].Col, false);
                 _listOfMatchedBlock.RemoveAt(i);
