@@ -43,7 +43,7 @@ namespace Shared
 		public static int coin_given;
 		private GameSummary()
 		{
-			base.myGestureType = GestureType.Tap;
+			myGestureType = GestureType.Tap;
 			// The label row sits 7 px lower for non-English text. Any other language value leaves
 			// the gap at 0.
 			switch (ScreenManager.language)
@@ -111,9 +111,9 @@ namespace Shared
 				// landed coin. For example, with a total of 120 and 5 given, it shows 115 and ends
 				// at 120.
 				coinCount = MainPage.TotalCoins - coin_given;
-				// Orientation value 0 is compared as an int. Coins start below centre at 0.85
-				// scale in one layout, and at the left middle at 0.45 in the other.
-				if ((int)screenManager.screen_orientation == 0)
+				// Coins start below centre at 0.85 scale in portrait, and at the left middle at
+				// 0.45 in landscape.
+				if (screenManager.screen_orientation == ScreenManager.Orientation.Portrait)
 				{
 					for (int i = 0; i < coin_given; i++)
 					{
@@ -144,7 +144,7 @@ namespace Shared
 			screenManager.tweenManager.killTarget(_tweenObject);
 			_tweenObject.Equation = TweenEngine.TweenEquations.easeOutElastic;
 			_tweenObject.Location = Vector2(-500f, 0f);
-			screenManager.UpdateTween(_tweenObject, 0, 1f, 500f);
+			screenManager.UpdateTween(_tweenObject, TweenAccesors.Vector2Accessor.X, 1f, 500f);
 			base.ReInitialize();
 		}
 		public override void LoadContent()
@@ -192,7 +192,7 @@ namespace Shared
 								_tweenObject.Location = Vector2(0f, 0f);
 								// This tween moves Location from 0 toward 600, which is the X that
 								// Update watches for.
-								screenManager.UpdateTween(_tweenObject, 0, 1f, 600f);
+								screenManager.UpdateTween(_tweenObject, TweenAccesors.Vector2Accessor.X, 1f, 600f);
 							}
 						}
 					}
@@ -201,15 +201,10 @@ namespace Shared
 		}
 		public override void Draw(GameTime gameTime)
 		{
-			bool flag = true;
 			spriteBatch.Draw(screenManager.blank, Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.75f);
-			bool flag2 = isLevelComplete;
-			if (flag2)
+			if (isLevelComplete)
 			{
-				if (flag2 == flag)
-				{
-					DrawCompleteAlertScreen();
-				}
+				DrawCompleteAlertScreen();
 			}
 			else
 			{
@@ -256,54 +251,52 @@ namespace Shared
 		}
 		private void DrawFailedAlertScreen()
 		{
-			int num = y_extra_gap_orientation - 50;
-			int num2 = x_extra_gap_orientation;
+			int y_offset = y_extra_gap_orientation - 50;
 			spriteBatch.Draw(GamePlay.Instance.SpriteArray[10], Vector2(_tweenObject.Location.X + Device_Width / 2, Device_Height / 2), null, Color.White, 0f, Vector2(GamePlay.Instance.SpriteArray[10].Width / 2, GamePlay.Instance.SpriteArray[10].Height / 2), 0.85f, SpriteEffects.None, 0f);
-			spriteBatch.DrawString(Bitmap_Font, "LEVEL FAILED", Vector2(70f + (Device_Width - 0.5f * Bitmap_Font.MeasureString("LEVEL FAILED").Width) / 2f + _tweenObject.Location.X, (float)(415 + num)), Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
-			num = y_extra_gap_orientation + 10;
+			spriteBatch.DrawString(Bitmap_Font, "LEVEL FAILED", Vector2(70f + (Device_Width - 0.5f * Bitmap_Font.MeasureString("LEVEL FAILED").Width) / 2f + _tweenObject.Location.X, 415 + y_offset), Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
+			y_offset = y_extra_gap_orientation + 10;
 			Vector2 location = _tweenObject.Location;
 			// The goal icons are centred from a 65 px-per-item width, but each one steps 70 px,
 			// plus a fixed 55 px offset.
-			float y = (float)((Device_Width - GamePlay.Instance._list_of_target.Count * 65) / 2 + 55);
+			float x = (Device_Width - GamePlay.Instance._list_of_target.Count * 65) / 2 + 55;
 			for (int i = 0; i < GamePlay.Instance._list_of_target.Count; i++)
 			{
-				GamePlay.Instance._list_of_target[i].Draw(spriteBatch, Vector2(y + i * 70, (float)(Initial_YGap + 270 + num)) + location, 0.75f);
+				GamePlay.Instance._list_of_target[i].Draw(spriteBatch, Vector2(x + i * 70, Initial_YGap + 270 + y_offset) + location, 0.75f);
 				// The icon after each goal shows whether that goal still had a count left.
 				if (GamePlay.Instance._list_of_target[i].Level_display_count > 0)
 				{
-					spriteBatch.Draw(GamePlay.Instance.SpriteArray[8], Vector2(y + (float)(i * 70) - 3f, (float)(Initial_YGap + 270 + num) + 28f) + Vector2(62f, 0f) + location, null, Color.White, 0f, Vector2((float)(GamePlay.Instance.SpriteArray[8].Width / 2), (float)(GamePlay.Instance.SpriteArray[8].Height / 2)), 0.75f, SpriteEffects.None, 0f);
+					spriteBatch.Draw(GamePlay.Instance.SpriteArray[8], Vector2(x + i * 70 - 3f, Initial_YGap + 270 + y_offset + 28f) + Vector2(62f, 0f) + location, null, Color.White, 0f, Vector2(GamePlay.Instance.SpriteArray[8].Width / 2, GamePlay.Instance.SpriteArray[8].Height / 2), 0.75f, SpriteEffects.None, 0f);
 				}
 				else
 				{
-					spriteBatch.Draw(GamePlay.Instance.SpriteArray[9], Vector2(y + (float)(i * 70) - 3f, (float)(Initial_YGap + 270 + num) + 28f) + Vector2(62f, 0f) + location, null, Color.White, 0f, Vector2((float)(GamePlay.Instance.SpriteArray[9].Width / 2), (float)(GamePlay.Instance.SpriteArray[9].Height / 2)), 0.75f, SpriteEffects.None, 0f);
+					spriteBatch.Draw(GamePlay.Instance.SpriteArray[9], Vector2(x + i * 70 - 3f, Initial_YGap + 270 + y_offset + 28f) + Vector2(62f, 0f) + location, null, Color.White, 0f, Vector2(GamePlay.Instance.SpriteArray[9].Width / 2, GamePlay.Instance.SpriteArray[9].Height / 2), 0.75f, SpriteEffects.None, 0f);
 				}
 			}
 			for (int i = 0; i < 2; i++)
 			{
-				spriteBatch.Draw(GamePlay.Instance._assets[(31 + i)], Rectangle((int)_tweenObject.Location.X + 120 + i * 150 - _scale[i] + x_extra_gap_orientation, 530 + y_extra_gap_orientation - _scale[i], 85 + 2 * _scale[i], 85 + 2 * _scale[i]), Color.White);
+				spriteBatch.Draw(GamePlay.Instance._assets[31 + i], Rectangle((int)_tweenObject.Location.X + 120 + i * 150 - _scale[i] + x_extra_gap_orientation, 530 + y_extra_gap_orientation - _scale[i], 85 + 2 * _scale[i], 85 + 2 * _scale[i]), Color.White);
 			}
 		}
 		private void DrawCompleteAlertScreen()
 		{
-			int num = y_extra_gap_orientation;
-			int num2 = x_extra_gap_orientation;
+			int y_offset = y_extra_gap_orientation;
 			spriteBatch.Draw(gameSummaryImage, Vector2(_tweenObject.Location.X + Device_Width / 2, Device_Height / 2), null, Color.White, 0f, Vector2(gameSummaryImage.Width / 2, gameSummaryImage.Height / 2), 1f, SpriteEffects.None, 0f);
 			spriteBatch.Draw(GamePlay.Instance._assets[4], Vector2(Device_Width / 2, 160f) + _tweenObject.Location, null, Color.White, 0f, Vector2(GamePlay.Instance._assets[4].Width / 2, GamePlay.Instance._assets[4].Height / 2), 1f, SpriteEffects.None, 0f);
 			spriteBatch.DrawString(GameScreen.gameFont, "Level " + GamePlay.levelNumber, Vector2((Device_Width - 0.51f * GameScreen.gameFont.MeasureString("Level " + GamePlay.levelNumber).X) / 2f - 2f, 130f) + _tweenObject.Location, Color.Green, 0f, Vector2(0f, 0f), 0.51f, SpriteEffects.None, 0f);
 			spriteBatch.DrawString(GameScreen.gameFont, "Level " + GamePlay.levelNumber, Vector2((Device_Width - 0.5f * GameScreen.gameFont.MeasureString("Level " + GamePlay.levelNumber).X) / 2f, 128f) + _tweenObject.Location, Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
-			spriteBatch.Draw(LevelPage.star[1], Vector2(_tweenObject.Location.X + 129f + num2, (float)(276 + num)), null, Color.White, MathHelper.ToRadians(-13f), Vector2(LevelPage.star[1].Width / 2, LevelPage.star[1].Height / 2), 1.0500001f, SpriteEffects.None, 0f);
-			spriteBatch.Draw(LevelPage.star[1], Vector2(_tweenObject.Location.X + 238f + num2, (float)(233 + num)), null, Color.White, MathHelper.ToRadians(0f), Vector2(LevelPage.star[1].Width / 2, LevelPage.star[1].Height / 2), 1.2950001f, SpriteEffects.None, 0f);
-			spriteBatch.Draw(LevelPage.star[1], Vector2(_tweenObject.Location.X + 347f + num2, (float)(276 + num)), null, Color.White, MathHelper.ToRadians(16f), Vector2(LevelPage.star[1].Width / 2, LevelPage.star[1].Height / 2), 1.0500001f, SpriteEffects.None, 0f);
-			spriteBatch.Draw(GamePlay.Instance._assets[31], Rectangle((int)_tweenObject.Location.X + 100 + num2 - _scale[0], 520 + y_extra_gap_orientation - _scale[0], 85 + 2 * _scale[0], 85 + 2 * _scale[0]), Color.White);
-			spriteBatch.Draw(GamePlay.Instance._assets[32], Rectangle((int)_tweenObject.Location.X + 100 + num2 + 100 - _scale[1], 520 + y_extra_gap_orientation - _scale[1], 85 + 2 * _scale[1], 85 + 2 * _scale[1]), Color.White);
-			spriteBatch.Draw(GamePlay.Instance._assets[33], Rectangle((int)_tweenObject.Location.X + 100 + num2 + 200 - _scale[2], 520 + y_extra_gap_orientation - _scale[2], 85 + 2 * _scale[2], 85 + 2 * _scale[2]), Color.White);
+			spriteBatch.Draw(LevelPage.star[1], Vector2(_tweenObject.Location.X + 129f + x_extra_gap_orientation, 276 + y_offset), null, Color.White, MathHelper.ToRadians(-13f), Vector2(LevelPage.star[1].Width / 2, LevelPage.star[1].Height / 2), 1.0500001f, SpriteEffects.None, 0f);
+			spriteBatch.Draw(LevelPage.star[1], Vector2(_tweenObject.Location.X + 238f + x_extra_gap_orientation, 233 + y_offset), null, Color.White, MathHelper.ToRadians(0f), Vector2(LevelPage.star[1].Width / 2, LevelPage.star[1].Height / 2), 1.2950001f, SpriteEffects.None, 0f);
+			spriteBatch.Draw(LevelPage.star[1], Vector2(_tweenObject.Location.X + 347f + x_extra_gap_orientation, 276 + y_offset), null, Color.White, MathHelper.ToRadians(16f), Vector2(LevelPage.star[1].Width / 2, LevelPage.star[1].Height / 2), 1.0500001f, SpriteEffects.None, 0f);
+			spriteBatch.Draw(GamePlay.Instance._assets[31], Rectangle((int)_tweenObject.Location.X + 100 + x_extra_gap_orientation - _scale[0], 520 + y_extra_gap_orientation - _scale[0], 85 + 2 * _scale[0], 85 + 2 * _scale[0]), Color.White);
+			spriteBatch.Draw(GamePlay.Instance._assets[32], Rectangle((int)_tweenObject.Location.X + 100 + x_extra_gap_orientation + 100 - _scale[1], 520 + y_extra_gap_orientation - _scale[1], 85 + 2 * _scale[1], 85 + 2 * _scale[1]), Color.White);
+			spriteBatch.Draw(GamePlay.Instance._assets[33], Rectangle((int)_tweenObject.Location.X + 100 + x_extra_gap_orientation + 200 - _scale[2], 520 + y_extra_gap_orientation - _scale[2], 85 + 2 * _scale[2], 85 + 2 * _scale[2]), Color.White);
 			spriteBatch.Draw(MainPage.Instance._fb_buttons[1], Vector2(Device_Width - MainPage.Instance._fb_buttons[1].Width - 25 + (int)_tweenObject.Location.X, Device_Height - MainPage.Instance._fb_buttons[1].Height - 25 + y_extra_gap_orientation), Color.White);
-			spriteBatch.DrawString(Bitmap_Font, "LEVEL COMPLETED", Vector2((Device_Width - 0.5f * Bitmap_Font.MeasureString("LEVEL COMPLETED").Width) / 2f + _tweenObject.Location.X, (float)(340 + num)), Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
-			num = y_extra_gap_orientation + 50;
-			spriteBatch.DrawString(Bitmap_Font, "Score", Vector2(_tweenObject.Location.X + 140f + num2, (float)(Initial_YGap + 250 - 30) + num), Color.White, 0f, Vector2(0f, 0f), 0.45f, SpriteEffects.None, 0f);
-			spriteBatch.DrawString(Bitmap_Font, string.Concat(currentScore), Vector2(_tweenObject.Location.X + 140f + num2 + (0.45f * Bitmap_Font.MeasureString("Score").Width - 0.4f * Bitmap_Font.MeasureString(string.Concat(currentScore)).Width) / 2f, (float)(Initial_YGap + 290 - 30) + num), Color.White, 0f, Vector2(0f, 0f), 0.4f, SpriteEffects.None, 0f);
-			spriteBatch.DrawString(Bitmap_Font, "Best", Vector2(_tweenObject.Location.X + 280f + num2, (float)(Initial_YGap + 250 - 30) + num), Color.White, 0f, Vector2(0f, 0f), 0.45f, SpriteEffects.None, 0f);
-			spriteBatch.DrawString(Bitmap_Font, string.Concat(best_score), Vector2(_tweenObject.Location.X + 280f + num2 + (0.45f * Bitmap_Font.MeasureString("Best").Width - 0.4f * Bitmap_Font.MeasureString(string.Concat(best_score)).Width) / 2f, (float)(Initial_YGap + 290 - 30) + num), Color.White, 0f, Vector2(0f, 0f), 0.4f, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(Bitmap_Font, "LEVEL COMPLETED", Vector2((Device_Width - 0.5f * Bitmap_Font.MeasureString("LEVEL COMPLETED").Width) / 2f + _tweenObject.Location.X, 340 + y_offset), Color.White, 0f, Vector2(0f, 0f), 0.5f, SpriteEffects.None, 0f);
+			y_offset = y_extra_gap_orientation + 50;
+			spriteBatch.DrawString(Bitmap_Font, "Score", Vector2(_tweenObject.Location.X + 140f + x_extra_gap_orientation, Initial_YGap + 250 - 30 + y_offset), Color.White, 0f, Vector2(0f, 0f), 0.45f, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(Bitmap_Font, currentScore.ToString(), Vector2(_tweenObject.Location.X + 140f + x_extra_gap_orientation + (0.45f * Bitmap_Font.MeasureString("Score").Width - 0.4f * Bitmap_Font.MeasureString(currentScore.ToString()).Width) / 2f, Initial_YGap + 290 - 30 + y_offset), Color.White, 0f, Vector2(0f, 0f), 0.4f, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(Bitmap_Font, "Best", Vector2(_tweenObject.Location.X + 280f + x_extra_gap_orientation, Initial_YGap + 250 - 30 + y_offset), Color.White, 0f, Vector2(0f, 0f), 0.45f, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(Bitmap_Font, best_score.ToString(), Vector2(_tweenObject.Location.X + 280f + x_extra_gap_orientation + (0.45f * Bitmap_Font.MeasureString("Best").Width - 0.4f * Bitmap_Font.MeasureString(best_score.ToString()).Width) / 2f, Initial_YGap + 290 - 30 + y_offset), Color.White, 0f, Vector2(0f, 0f), 0.4f, SpriteEffects.None, 0f);
 			// Only earned stars are drawn and animated. starCount must not exceed 3, the length of
 			// _stars.
 			for (int i = 0; i < starCount; i++)
@@ -311,7 +304,7 @@ namespace Shared
 				_stars[i].Draw(spriteBatch, _tweenObject.Location);
 			}
 			spriteBatch.Draw(GamePlay.Instance._assets[2], Vector2(10f, 715f), Color.White);
-			LevelPage.Instance.DrawCoins(string.Concat(coinCount), "score_", Vector2(90f, 745f), 0.6f);
+			LevelPage.Instance.DrawCoins(coinCount.ToString(), "score_", Vector2(90f, 745f), 0.6f);
 			if (_coins.Count > 0)
 			{
 				for (int i = 0; i < _coins.Count; i++)
@@ -339,7 +332,7 @@ namespace Shared
 					// stops them being pushed again every frame.
 					if (!isStartCoins)
 					{
-						float num = 0;
+						float delay = 0;
 						for (int i = 0; i < _coins.Count; i++)
 						{
 							// Scale runs 0.5s up to 1.2 and then 1s down to 0.8, in parallel with
@@ -347,16 +340,16 @@ namespace Shared
 							// coin reaches its target at full length.
 							TweenEngine.Timeline.createParallel().beginParallel()
 								.beginSequence()
-								.push(TweenEngine.Tween.to(_coins[i], 3, 0.5f).target(1.2f, 1.2f).ease(TweenEngine.TweenEquations.easeNone))
-								.push(TweenEngine.Tween.to(_coins[i], 3, 1f).target(0.8f, 0.8f).ease(TweenEngine.TweenEquations.easeNone))
+								.push(TweenEngine.Tween.to(_coins[i], (int)TweenAccesors.Texture2DAccessor.SCALE_XY, 0.5f).target(1.2f, 1.2f).ease(TweenEngine.TweenEquations.easeNone))
+								.push(TweenEngine.Tween.to(_coins[i], (int)TweenAccesors.Texture2DAccessor.SCALE_XY, 1f).target(0.8f, 0.8f).ease(TweenEngine.TweenEquations.easeNone))
 								.end()
-								.push(TweenEngine.Tween.to(_coins[i], 1, 1.5f).target(55f, 749f).ease(TweenEngine.TweenEquations.easeInBack))
+								.push(TweenEngine.Tween.to(_coins[i], (int)TweenAccesors.Texture2DAccessor.POS_XY, 1.5f).target(55f, 749f).ease(TweenEngine.TweenEquations.easeInBack))
 								.end()
-								.Delay(num)
+								.Delay(delay)
 								.start(screenManager.tweenManager);
 							// Each coin starts 0.2 seconds after the previous one, so 5 coins
 							// start at 0, 0.2, 0.4, 0.6 and 0.8 seconds.
-							num += 0.2f;
+							delay += 0.2f;
 						}
 						isStartCoins = true;
 					}
@@ -453,8 +446,8 @@ namespace Shared
 									ShareLinkContent.Builder builder = new ShareLinkContent.Builder();
 									builder.SetContentUrl(
 										Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=" + Activity1._instance.ApplicationContext.PackageName));
-									ShareContent contentl = builder.Build();
-									shareDialog.Show(contentl);
+									ShareContent content = builder.Build();
+									shareDialog.Show(content);
 									break;
 								}
 								// Hit boxes match the drawn rectangles, 100 px apart and grown by
