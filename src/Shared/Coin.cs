@@ -55,19 +55,19 @@ namespace Shared
                   .beginParallel()
                   .beginSequence()
                   .push(
-               TweenEngine.Tween.to(_coins[i], 3, 0.5f)
+               TweenEngine.Tween.to(_coins[i], (int)Texture2DAccessor.SCALE_XY, 0.5f)
                .target(1.2f, 1.2f)
                .ease(TweenEngine.TweenEquations.easeNone)
                )
                .push(
-                TweenEngine.Tween.to(_coins[i], 3, 1)
+                TweenEngine.Tween.to(_coins[i], (int)Texture2DAccessor.SCALE_XY, 1)
                .target(0.8f, 0.8f)
 
                .ease(TweenEngine.TweenEquations.easeNone)
                )
                .end()
                .push(
-               TweenEngine.Tween.to(_coins[i], 1, 1.5f)
+               TweenEngine.Tween.to(_coins[i], (int)Texture2DAccessor.POS_XY, 1.5f)
                .target(55, 44 + y_gap)
                .ease(TweenEngine.TweenEquations.easeInBack)
 

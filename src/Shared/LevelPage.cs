@@ -701,7 +701,7 @@ namespace Shared
                 screenManager.tweenManager.killTarget(_icon_move);
                 _icon_move.Equation = TweenEquations.easeNone;
                 _icon_move.Location = initialPos;
-                screenManager.UpdateTween(_icon_move, 2, 1.0f, iconFinal);
+                screenManager.UpdateTween(_icon_move, Vector2Accessor.XY, 1.0f, iconFinal);
             }
             else
             {
@@ -1124,7 +1124,7 @@ namespace Shared
                 {
                     spriteBatch.Draw(_textures[2], Vector2(175 + i * 65, 507) + gameSummaryPosition, null, Color.White, 0.0f,
                         new Vector2(_textures[2].Width / 2, _textures[2].Height / 2), 1f + bounce_portion, SpriteEffects.None, 0.0f);
-                    spriteBatch.Draw(_textures[13], Vector2(175 + i * 65, 508) + gameSummaryPosition, GamePlay._sprites[power_ups[i]]._source, Color.White, GamePlay._sprites[power_ups[i]].angle,
+                    spriteBatch.Draw(_textures[(int)Toy_Blast.Code_Files.TextureAtlases.GameSpriteSheet], Vector2(175 + i * 65, 508) + gameSummaryPosition, GamePlay._sprites[power_ups[i]]._source, Color.White, GamePlay._sprites[power_ups[i]].angle,
                         GamePlay._sprites[power_ups[i]].center, scales[i] + bounce_portion, SpriteEffects.None, 0.0f);
                     if (this.selected_power[i])
                         spriteBatch.Draw(Toy_Blast.GamePlay.Instance._assets[9], Vector2(190 + i * 65, 520) + gameSummaryPosition, null, Color.White,
@@ -1260,7 +1260,7 @@ namespace Shared
                 {
                     spriteBatch.Draw(_textures[2], Vector2(158 + i * 80, 490) + gameSummaryPosition, null, Color.White, 0.0f,
                         new Vector2(_textures[2].Width / 2, _textures[2].Height / 2), 0.7f + bounce_distance, SpriteEffects.None, 0.0f);
-                    spriteBatch.Draw(_textures[13], Vector2(158 + i * 80, 490) + gameSummaryPosition, GamePlay._sprites[power_ups[i]]._source, Color.White, GamePlay._sprites[power_ups[i]].angle,
+                    spriteBatch.Draw(_textures[(int)Toy_Blast.Code_Files.TextureAtlases.GameSpriteSheet], Vector2(158 + i * 80, 490) + gameSummaryPosition, GamePlay._sprites[power_ups[i]]._source, Color.White, GamePlay._sprites[power_ups[i]].angle,
                         GamePlay._sprites[power_ups[i]].center, scales[i] + bounce_distance, SpriteEffects.None, 0.0f);
                     // A selected booster shows a mark, an owned one shows its count, and an empty
                     // one shows an add icon.
@@ -1538,7 +1538,7 @@ namespace Shared
             // The panel starts 500 px above its rest spot and springs to 0 over 1.5 s with an
             // elastic ease. Any earlier slide is killed first.
             _tweenObject.Location = Vector2(0, -500);
-            Timeline.createSequence().beginSequence().push(Tween.to(_tweenObject, 1, 1.5f).target(0).ease(TweenEquations.easeOutElastic)).end().start(screenManager.tweenManager);
+            Timeline.createSequence().beginSequence().push(Tween.to(_tweenObject, Vector2Accessor.Y, 1.5f).target(0).ease(TweenEquations.easeOutElastic)).end().start(screenManager.tweenManager);
         }
 
         /// <summary>

@@ -409,12 +409,12 @@ namespace Shared
                     // or 1 in Draw.
                     switch (settingArray[0])
                     {
-                        case 0:
+                        case (int)Sound.On:
 
                             UpdateInfo(0, "1");
                             settingArray[0] = (int)Sound.Off;
                             break;
-                        case 1:
+                        case (int)Sound.Off:
                             UpdateInfo(0, "0");
                             settingArray[0] = (int)Sound.On;
                             break;
@@ -425,12 +425,12 @@ namespace Shared
                     // stopped or restarted at once; the sound flag is only stored here.
                     switch (settingArray[1])
                     {
-                        case 0:
+                        case (int)Sound.On:
                             UpdateInfo(1, "1");
                             settingArray[1] = (int)Sound.Off;
                             AudioManager.StopMusic();
                             break;
-                        case 1:
+                        case (int)Sound.Off:
                             UpdateInfo(1, "0");
                             settingArray[1] = (int)Sound.On;
                             AudioManager.PlayMusic("bg", true);

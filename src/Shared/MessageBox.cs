@@ -115,7 +115,7 @@ namespace Shared
          // which overshoots slightly.
          _tweenObject.Location = new Vector2(0, -600);
          _tweenObject.Equation = TweenEngine.TweenEquations.easeOutBack;
-         screenManager.UpdateTweenTarget(_tweenObject, 1, 1f, 0);
+         screenManager.UpdateTweenTarget(_tweenObject, TweenAccesors.Vector2Accessor.Y, 1f, 0);
 
          base.ReInitialize();
       }
@@ -245,7 +245,7 @@ namespace Shared
                         screenManager.tweenManager.killTarget(_tweenObject);
                         _tweenObject.Equation = TweenEngine.TweenEquations.easeInOutElastic;
                         _tweenObject.Location = new Vector2(0, 0);
-                        screenManager.UpdateTweenTarget(_tweenObject, 1, 1f, 850);
+                        screenManager.UpdateTweenTarget(_tweenObject, TweenAccesors.Vector2Accessor.Y, 1f, 850);
                      }
                   }
                }

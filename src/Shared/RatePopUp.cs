@@ -48,7 +48,7 @@ namespace Shared
             can_touch_detect = false;
             _tween.Location = new Vector2(0, -500);
             _tween.Equation = TweenEngine.TweenEquations.easeOutBack;
-            screenManager.UpdateTweenTarget(_tween, 1, 1f, 0);
+            screenManager.UpdateTweenTarget(_tween, TweenAccesors.Vector2Accessor.Y, 1f, 0);
             base.ReInitialize();
         }
 

@@ -61,7 +61,7 @@ namespace Shared
       video_frame = 1;
       _tween.Location = new Vector2(0, -500);
       _tween.Equation = TweenEngine.TweenEquations.easeOutBack;
-      screenManager.UpdateTweenTarget(_tween, 1, 1f, 0);
+      screenManager.UpdateTweenTarget(_tween, TweenAccesors.Vector2Accessor.Y, 1f, 0);
       base.ReInitialize();
     }
 

@@ -441,15 +441,15 @@ namespace Shared
         {
             if (isReward_load)
             {
-                // Accessor 0 is tweened to (0,0) over 1 second. The other path slides in over 0.5
+                // X is tweened to (0,0) over 1 second. The other path slides in over 0.5
                 // s, waits 2 s, then slides out to -510.
-                Tween.to(_tweenObject, 0, 1).target(0,0).ease(_tweenObject.Equation).start(tweenManager);
+                Tween.to(_tweenObject, Vector2Accessor.X, 1).target(0,0).ease(_tweenObject.Equation).start(tweenManager);
             }
             else
             {
                 Timeline.createSequence()
-                    .push(Tween.to(_tweenObject, 0, 0.5f).target(0, 0).ease(_tweenObject.Equation))
-                    .push(Tween.to(_tweenObject, 0, 0.5f).target(-510, -510).ease(_tweenObject.Equation).Delay(2))
+                    .push(Tween.to(_tweenObject, Vector2Accessor.X, 0.5f).target(0, 0).ease(_tweenObject.Equation))
+                    .push(Tween.to(_tweenObject, Vector2Accessor.X, 0.5f).target(-510, -510).ease(_tweenObject.Equation).Delay(2))
                     .start(tweenManager);
             }
         }
@@ -464,12 +464,12 @@ namespace Shared
             // to target and shrinks to scale for 1 s.
             Timeline.createSequence()
                 .beginParallel()
-                    .push(Tween.to(_tweenObject, 3, 1.5f).target(1.5f, 1.5f).ease(TweenEquations.easeOutBack))
-                    .push(Tween.to(_tweenObject, 5, 1.5f).target(1f).ease(TweenEquations.easeNone))
+                    .push(Tween.to(_tweenObject, (int)Texture2DAccessor.SCALE_XY, 1.5f).target(1.5f, 1.5f).ease(TweenEquations.easeOutBack))
+                    .push(Tween.to(_tweenObject, (int)Texture2DAccessor.OPACITY, 1.5f).target(1f).ease(TweenEquations.easeNone))
                 .end()
                 .beginParallel()
-                    .push(Tween.to(_tweenObject, 1, 1f).target(target.X, target.Y).ease(TweenEquations.easeInSine))
-                    .push(Tween.to(_tweenObject, 3, 1f).target(scale, scale).ease(TweenEquations.easeInSine))
+                    .push(Tween.to(_tweenObject, (int)Texture2DAccessor.POS_XY, 1f).target(target.X, target.Y).ease(TweenEquations.easeInSine))
+                    .push(Tween.to(_tweenObject, (int)Texture2DAccessor.SCALE_XY, 1f).target(scale, scale).ease(TweenEquations.easeInSine))
                 .end()
                 .start(tweenManager);
         }
@@ -477,10 +477,10 @@ namespace Shared
         public void Update_Point(TweenTexture2D _tweenObject, Vector2 target)
         {
             Timeline.createSequence()
-                .push(Tween.to(_tweenObject, 3, 1f).target(1f, 1f).ease(TweenEquations.easeOutBack))
+                .push(Tween.to(_tweenObject, (int)Texture2DAccessor.SCALE_XY, 1f).target(1f, 1f).ease(TweenEquations.easeOutBack))
                 .beginParallel()
-                    .push(Tween.to(_tweenObject, 1, 0.75f).target(target.X, target.Y).ease(TweenEquations.easeInSine))
-                    .push(Tween.to(_tweenObject, 5, 0.75f).target(0f).ease(TweenEquations.easeInSine))
+                    .push(Tween.to(_tweenObject, (int)Texture2DAccessor.POS_XY, 0.75f).target(target.X, target.Y).ease(TweenEquations.easeInSine))
+                    .push(Tween.to(_tweenObject, (int)Texture2DAccessor.OPACITY, 0.75f).target(0f).ease(TweenEquations.easeInSine))
                 .end()
                 .start(tweenManager);
         }
@@ -497,14 +497,14 @@ namespace Shared
             {
                 // Uses a 100 repeat yoyo rather than an infinite loop, so the hint pulse ends by
                 // itself after about 100 cycles.
-                Tween.to(_tweenObject, 3, 1f).target(0.3f, 0.3f).ease(TweenEquations.easeNone).Delay(0f).repeatYoyo(100, 0f).start(tweenManager);
+                Tween.to(_tweenObject, (int)Texture2DAccessor.SCALE_XY, 1f).target(0.3f, 0.3f).ease(TweenEquations.easeNone).Delay(0f).repeatYoyo(100, 0f).start(tweenManager);
             }
             else
             {
                 Timeline.createParallel()
                     .beginParallel()
-                        .push(Tween.to(_tweenObject, 1, 1f).target(target.X, target.Y).ease(TweenEquations.easeNone))
-                        .push(Tween.to(_tweenObject, 5, 2f).target(0.1f, 0.1f).ease(TweenEquations.easeNone))
+                        .push(Tween.to(_tweenObject, (int)Texture2DAccessor.POS_XY, 1f).target(target.X, target.Y).ease(TweenEquations.easeNone))
+                        .push(Tween.to(_tweenObject, (int)Texture2DAccessor.OPACITY, 2f).target(0.1f, 0.1f).ease(TweenEquations.easeNone))
                     .end().Delay(0f).repeat(100, 0f).start(tweenManager);
             }
         }

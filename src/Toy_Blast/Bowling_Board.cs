@@ -227,9 +227,9 @@ namespace Toy_Blast
         {
             String name = _board_image;
 
-            // board_scale is 0.5 for the plate and 0.67 for the pin board. Both sit in the atlas
-            // at _assets[13].
-            spriteBatch.Draw(GamePlay.Instance._assets[13], position + _tween.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle,
+            // board_scale is 0.5 for the plate and 0.67 for the pin board. Both sit in the game's
+            // sprite sheet.
+            spriteBatch.Draw(GamePlay.Instance._assets[(int)TextureAtlases.GameSpriteSheet], position + _tween.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle,
                 GamePlay._sprites[name].center, board_scale, SpriteEffects.None, 0f);
 
             if (_pin_color != "")
@@ -237,7 +237,7 @@ namespace Toy_Blast
                 for (int i = 0; i < _listOfPins.Count; i++)
                 {
                     name = image_pin;
-                    spriteBatch.Draw(GamePlay.Instance._assets[13], _listOfPins[i] + _tween_pin.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle,
+                    spriteBatch.Draw(GamePlay.Instance._assets[(int)TextureAtlases.GameSpriteSheet], _listOfPins[i] + _tween_pin.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle,
                         GamePlay._sprites[name].center, 0.4f, SpriteEffects.None, 0f);
                 }
             }
@@ -249,7 +249,7 @@ namespace Toy_Blast
                 {
                     name = "brownie_plate_" + (i + 1);
 
-                    spriteBatch.Draw(GamePlay.Instance._assets[13], _listOfPins[i] + _tween_pin.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle,
+                    spriteBatch.Draw(GamePlay.Instance._assets[(int)TextureAtlases.GameSpriteSheet], _listOfPins[i] + _tween_pin.Location, GamePlay._sprites[name]._source, Color.White, GamePlay._sprites[name].angle,
                         GamePlay._sprites[name].center, 0.5f, SpriteEffects.None, 0f);
                 }
             }
@@ -275,7 +275,7 @@ namespace Toy_Blast
                             // The piece's sprite is brownie_plate_(Count) before removal, matching
                             // how Draw names the last entry, so the flying piece looks like the
                             // one that vanished. The cake plate reports to the "Bowling_Pin" goal.
-                            GamePlay.Instance._listOfCollect.Add(new Collect(_listOfPins[_listOfPins.Count - 1], position,13,
+                            GamePlay.Instance._listOfCollect.Add(new Collect(_listOfPins[_listOfPins.Count - 1], position, (int)TextureAtlases.GameSpriteSheet,
                                 "brownie_plate_" + _listOfPins.Count, 0.5f));
                         }
                         else
@@ -323,14 +323,14 @@ namespace Toy_Blast
                     // board starts 10 px right and eases back to 0 over 0.3 s.
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween);
                     _tween.Location = new Vector2(10f, 0);
-                    TweenEngine.Tween.to(_tween, 2, 0.3f).ease(TweenEngine.TweenEquations.easeOutBack).target(
+                    TweenEngine.Tween.to(_tween, TweenAccesors.Vector2Accessor.XY, 0.3f).ease(TweenEngine.TweenEquations.easeOutBack).target(
                         0f, 0f).start(GamePlay.Instance.screenManager.tweenManager);
 
 
                     // Pins start 15 px right and take 0.4 s, so they settle after the board.
                     GamePlay.Instance.screenManager.tweenManager.killTarget(_tween_pin);
                     _tween_pin.Location = new Vector2(15f, 0);
-                    TweenEngine.Tween.to(_tween_pin, 2, 0.4f).ease(TweenEngine.TweenEquations.easeOutBack).target(
+                    TweenEngine.Tween.to(_tween_pin, TweenAccesors.Vector2Accessor.XY, 0.4f).ease(TweenEngine.TweenEquations.easeOutBack).target(
                         0f, 0f).start(GamePlay.Instance.screenManager.tweenManager);
 
                     if (_listOfPins.Count == 0)

@@ -67,7 +67,7 @@ namespace Toy_Blast
             _tween.Equation = TweenEngine.TweenEquations.easeOutBack;
              video_frame =1;
              delay = 0;
-            TweenEngine.Tween.to(_tween, 1, 1f).target(
+            TweenEngine.Tween.to(_tween, TweenAccesors.Vector2Accessor.Y, 1f).target(
                0f).ease(_tween.Equation).start(screenManager.tweenManager);
           
             base.ReInitialize();

@@ -262,14 +262,14 @@ namespace Toy_Blast
             else if (type == 3)
             {
 
-                Tween.to(_tweenObject, 1, 0.1f).target(pos.X, pos.Y).
+                Tween.to(_tweenObject, (int)TweenType.Position, 0.1f).target(pos.X, pos.Y).
 
                 ease(TweenEquations.easeInBack).
                 start(screenManager.tweenManager);
             }
             else if (type == 2)
             {
-                Tween.to(_tweenObject, 1, 0.5f).target(pos.X, pos.Y).Delay(delay).
+                Tween.to(_tweenObject, (int)TweenType.Position, 0.5f).target(pos.X, pos.Y).Delay(delay).
                     ease(TweenEquations.easeInBack).
                     start(screenManager.tweenManager);
             }
@@ -281,7 +281,7 @@ namespace Toy_Blast
                     push(Tween.to(_tweenObject, (int)TweenType.Scale, 0.75f).target(_tweenObject.getScaleX() + 0.5f, _tweenObject.getScaleY() + 0.5f).ease(TweenEquations.easeNone)).
                     push(Tween.to(_tweenObject, (int)TweenType.Scale, 0.75f).target(_tweenObject._final_scale, _tweenObject._final_scale).ease(TweenEquations.easeNone)).
                     end().
-                    push(Tween.to(_tweenObject, 4, 1.5f).target(MathHelper.ToRadians(720)).ease(TweenEquations.easeNone)).
+                    push(Tween.to(_tweenObject, (int)Texture2DAccessor.ROTATION, 1.5f).target(MathHelper.ToRadians(720)).ease(TweenEquations.easeNone)).
                     push(Tween.to(_tweenObject, (int)TweenType.Position, 1.5f).target(pos.X, pos.Y).
                         ease(TweenEquations.easeInBack)).
                     end().Delay(delay * 0.1f).
@@ -291,8 +291,8 @@ namespace Toy_Blast
             {
                 // The scale is set at once, with no tween, so the object starts small before it
                 // moves.
-                Tween.set(_tweenObject, 3).target(0.2f, 0.2f).start(screenManager.tweenManager);
-                Tween.to(_tweenObject, 1, 0.5f).target(pos.X, pos.Y).Delay(delay).
+                Tween.set(_tweenObject, (int)TweenType.Scale).target(0.2f, 0.2f).start(screenManager.tweenManager);
+                Tween.to(_tweenObject, (int)TweenType.Position, 0.5f).target(pos.X, pos.Y).Delay(delay).
                     ease(TweenEquations.easeInBack).
                 start(screenManager.tweenManager);
 

@@ -56,7 +56,7 @@ namespace Toy_Blast
             _tween = new TweenAccesors.TweenObject();
             _tween.Location = new Vector2(0f, -300f);
             _tween.Equation = TweenEngine.TweenEquations.easeOutBack;
-            screenManager.UpdateTweenTarget(_tween, 1, 1f, 0f);
+            screenManager.UpdateTweenTarget(_tween, TweenAccesors.Vector2Accessor.Y, 1f, 0f);
             base.ReInitialize();
         }
         public override void Update(GameTime gameTime)
@@ -106,7 +106,7 @@ namespace Toy_Blast
                 new Vector2(GamePlay.Instance._assets[28].Width / 2, GamePlay.Instance._assets[28].Height / 2), 1f, SpriteEffects.None, 0f);
 
             SpriteReader.SpriteFrame frame = GamePlay._sprites[_frames[_selected_power]];
-            spriteBatch.Draw(LevelPage.Instance._textures[13], new Vector2(Device_Width / 2, Device_Height / 2 - 55) + _tween.Location, frame._source, Color.White,
+            spriteBatch.Draw(LevelPage.Instance._textures[(int)Code_Files.TextureAtlases.GameSpriteSheet], new Vector2(Device_Width / 2, Device_Height / 2 - 55) + _tween.Location, frame._source, Color.White,
                 frame.angle, frame.center, 1f, SpriteEffects.None, 0f);
 
             string price = "Spend " + PRICE + " Apples To Get", pack = PACK + " More Of This Booster";

@@ -230,18 +230,18 @@ namespace Toy_Blast
                     _default_scale = 0.6f;
                     break;
                 case (int)GamePlay.ResourcesType.Chicken:
-                    // Chicken, Pearl, Tube, Shell and Bird set their sprite name and texture slot
-                    // 13 directly and do not go through _image_mapping_data, so those lookup keys
-                    // need no entry there.
+                    // Chicken, Pearl, Tube, Shell and Bird set their sprite name and the sprite
+                    // sheet's slot directly and do not go through _image_mapping_data, so those
+                    // lookup keys need no entry there.
                     _index = "Chicken";
                     _image_name = "Chicken";
-                    _texture_index = 13;
+                    _texture_index = (int)Code_Files.TextureAtlases.GameSpriteSheet;
                     _default_scale = 0.65f;
                     break;
                 case (int)GamePlay.ResourcesType.Pearl:
                     _index = "Pearl";
                     _image_name = "Pearl";
-                    _texture_index = 13;
+                    _texture_index = (int)Code_Files.TextureAtlases.GameSpriteSheet;
                     _default_scale = 0.55f;
                     break;
                 case (int)GamePlay.ResourcesType.Bowling_Pin:
@@ -258,7 +258,7 @@ namespace Toy_Blast
                 case (int)GamePlay.ResourcesType.Tube:
                     _index = "Tube";
                     _image_name = "Tube";
-                    _texture_index = 13;
+                    _texture_index = (int)Code_Files.TextureAtlases.GameSpriteSheet;
                     _default_scale = 0.55f;
                     break;
                 case (int)GamePlay.ResourcesType.Move_Cat:
@@ -306,7 +306,7 @@ namespace Toy_Blast
                     _index = "Shell";
                     // The Shell goal is drawn with a different sprite from its own key name.
                     _image_name = "generic_bomb_breaker";
-                    _texture_index = 13;
+                    _texture_index = (int)Code_Files.TextureAtlases.GameSpriteSheet;
                     _default_scale = 0.55f;
                     break;
                 case (int)GamePlay.ResourcesType.Move_Duck:
@@ -335,7 +335,7 @@ namespace Toy_Blast
                 case (int)GamePlay.ResourcesType.Bird_Blast:
                     _index = "Bird";
                     _image_name = "bird";
-                    _texture_index = 13;
+                    _texture_index = (int)Code_Files.TextureAtlases.GameSpriteSheet;
                     _default_scale = 0.8f;
                     break;
             }

@@ -25,14 +25,13 @@ namespace Toy_Blast
             _tick = new TweenAccesors.TweenTexture2D(GamePlay.Instance._assets[9], new Vector2(240, 400), new Vector2(0, 0), 0, Color.White);
             comlpete = new OnComlpete();
             // The tick grows to 3x in 0.6 s, then moves to the goal while shrinking to 0.6x, for
-            // 1.2 s in total. Tween types 1 and 3 are the position and scale channels of
-            // TweenTexture2D.
+            // 1.2 s in total.
             Timeline.createSequence()
                     .beginSequence()
-                    .push(Tween.to(_tick, 3, 0.6f).target(3f, 3f).ease(TweenEquations.easeNone))
+                    .push(Tween.to(_tick, (int)TweenType.Scale, 0.6f).target(3f, 3f).ease(TweenEquations.easeNone))
                     .beginParallel()
-                    .push(Tween.to(_tick, 1, 0.6f).target(_original_position.X, _original_position.Y).ease(TweenEquations.easeNone))
-                    .push(Tween.to(_tick, 3, 0.6f).target(0.6f, 0.6f).ease(TweenEquations.easeNone))
+                    .push(Tween.to(_tick, (int)TweenType.Position, 0.6f).target(_original_position.X, _original_position.Y).ease(TweenEquations.easeNone))
+                    .push(Tween.to(_tick, (int)TweenType.Scale, 0.6f).target(0.6f, 0.6f).ease(TweenEquations.easeNone))
                     .end()
                     .end()
                     .start(ScreenManager._instance.tweenManager)

@@ -11,10 +11,7 @@ namespace Toy_Blast.Code_Files
         GameSpriteSheet = 13
     }
 
-    /// <summary>
-    /// The position and scale channels of TweenTexture2D, the same ids 1 and 3 that the tweens
-    /// also use as plain numbers.
-    /// </summary>
+    /// <summary>The position and scale channels of TweenTexture2D.</summary>
     enum TweenType
     {
         Position = 1,
