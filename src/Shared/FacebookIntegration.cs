@@ -206,8 +206,6 @@ namespace Shared
         {
             try
             {
-                List<string> keys = new List<string>();
-                keys.Add("profile_picture");
                 // Keys = null fetches every stored key; OnGetDataComplete1 picks out
                 // profile_picture.
                 var request = new GetUserDataRequest() { Keys = null };

@@ -1145,8 +1145,8 @@ namespace Shared
                         Color.White, 0.0f, new Vector2(_textures[14].Width / 2, _textures[14].Height / 2), 1.0f + bounce_portion, SpriteEffects.None, 0.0f);
             }
 
-            int _w = (int)(MainPage.Instance.button.Width);
-            int _h = (int)(MainPage.Instance.button.Height);
+            int _w = MainPage.Instance.button.Width;
+            int _h = MainPage.Instance.button.Height;
             spriteBatch.Draw(_textures[10], Vector2(_close_button_position.X, _close_button_position.Y) + _tweenObject.Location, Color.White); //this is drawn to the right upper corner
             spriteBatch.Draw(MainPage.Instance.button, Vector2(Device_Width / 2, play_button_y) + _tweenObject.Location, null, Color.White,
                 0.0f, Vector2(_w / 2, _h / 2), _scale_button, SpriteEffects.None, 0.0f);
@@ -1282,8 +1282,8 @@ namespace Shared
                         Color.White, 0.0f, new Vector2(_textures[14].Width / 2, _textures[14].Height / 2), 0.75f + bounce_distance, SpriteEffects.None, 0.0f);
             }
 
-            int _w = (int)(MainPage.Instance.button.Width);
-            int _h = (int)(MainPage.Instance.button.Height);
+            int _w = MainPage.Instance.button.Width;
+            int _h = MainPage.Instance.button.Height;
             spriteBatch.Draw(_textures[10], Vector2(_close_button_position.X, _close_button_position.Y) + _tweenObject.Location, Color.White); //this is drawn to the right upper corner
             spriteBatch.Draw(MainPage.Instance.button, Vector2(Device_Width / 2, play_button_y) + _tweenObject.Location, null, Color.White,
                 0.0f, Vector2(_w / 2, _h / 2), _scale_button, SpriteEffects.None, 0.0f);

@@ -137,7 +137,7 @@ namespace Shared
 
 
             textBackground = LoadAsset<Texture2D>("mainPageBackGround");
-            button = LoadAsset<Texture2D>("MainPage\\play1"); ;
+            button = LoadAsset<Texture2D>("MainPage\\play1");
 
             _fb_buttons[0] = LoadAsset<Texture2D>("fb_signin");
             _fb_buttons[1] = LoadAsset<Texture2D>("fb_share");
@@ -158,9 +158,9 @@ namespace Shared
             spriteBatch.Draw(textBackground, Rectangle(0, 0, Device_Width, Device_Height), Color.White);
             logo.Draw(spriteBatch, screenManager, Vector2(Device_Width / 2, 230));
             spriteBatch.Draw(GamePlay.Instance._assets[26], Vector2(Device_Width / 2, 200), null, Color.White, 0, Vector2(GamePlay.Instance._assets[26].Width / 2, GamePlay.Instance._assets[26].Height / 2), 1, SpriteEffects.None, 0);
-            spriteBatch.Draw(LevelPage.Instance._textures[1], Rectangle(230 - x_for_other_button, (int)y_for_other_button, 70, 70), Color.White);
-            spriteBatch.Draw(Instance._texture[settingArray[0]], Rectangle(310 - x_for_other_button, (int)y_for_other_button, 70, 70), null, Color.White);
-            spriteBatch.Draw(Instance._texture[2 + settingArray[1]], Rectangle(390 - x_for_other_button, (int)y_for_other_button, 70, 70), null, Color.White);
+            spriteBatch.Draw(LevelPage.Instance._textures[1], Rectangle(230 - x_for_other_button, y_for_other_button, 70, 70), Color.White);
+            spriteBatch.Draw(Instance._texture[settingArray[0]], Rectangle(310 - x_for_other_button, y_for_other_button, 70, 70), null, Color.White);
+            spriteBatch.Draw(Instance._texture[2 + settingArray[1]], Rectangle(390 - x_for_other_button, y_for_other_button, 70, 70), null, Color.White);
             spriteBatch.Draw(_play_button._image, _play_button.getPosition(), null, _play_button.getColor(), _play_button.getRotation(), Vector2(_play_button._image.Width / 2, _play_button._image.Height / 2), _play_button.getScale(), SpriteEffects.None, 0);
 
             spriteBatch.Draw(_fb_buttons[1], Vector2(355, y_for_other_button - 20), Color.White);

@@ -138,7 +138,7 @@ namespace Shared
 
          spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.7f);
          spriteBatch.Draw(GamePlay.Instance.SpriteArray[29], new Vector2(Device_Width / 2, (Device_Height / 2)) + _tweenObject.Location, null, Color.White, 0, new Vector2(GamePlay.Instance.SpriteArray[29].Width / 2, GamePlay.Instance.SpriteArray[29].Height / 2), 1f, SpriteEffects.None, 0);
-         spriteBatch.DrawString(Bitmap_Font, "Game Paused", (new Vector2(60 + ((Device_Width - (0.4f * (float)Bitmap_Font.MeasureString("Game Paused").Width)) / 2), (float)340)) + _tweenObject.Location, Color.Yellow, 0, new Vector2(0, 0), 0.4f, SpriteEffects.None, 0);
+         spriteBatch.DrawString(Bitmap_Font, "Game Paused", (new Vector2(60 + ((Device_Width - (0.4f * Bitmap_Font.MeasureString("Game Paused").Width)) / 2), 340)) + _tweenObject.Location, Color.Yellow, 0, new Vector2(0, 0), 0.4f, SpriteEffects.None, 0);
          for (int i = 0; i < 3; i++)
          {
             // The button grows about its centre: it shifts left and up by _scale and widens by 2 *

@@ -71,7 +71,7 @@ namespace Shared
       spriteBatch.Draw(screenManager.blank, new Rectangle(0, 0, Device_Width, Device_Height), Color.Black * 0.7f);
       spriteBatch.Draw(GamePlay.Instance.SpriteArray[34], new Vector2(Device_Width / 2, (Device_Height / 2)) + _tween.Location, null, Color.White, 0, new Vector2(GamePlay.Instance.SpriteArray[34].Width / 2, GamePlay.Instance.SpriteArray[34].Height / 2), 1f, SpriteEffects.None, 0);
       spriteBatch.Draw(GamePlay.Instance.SpriteArray[22], new Vector2(Device_Width / 2, 530 + _tween.Location.Y), GamePlay._sprites["videonex" + video_frame]._source, Color.White, GamePlay._sprites["videonex"+video_frame].angle, GamePlay._sprites["videonex" + video_frame].center, 0.7f, SpriteEffects.None, 0);
-      spriteBatch.Draw(LevelPage.Instance._textures[10], new Vector2((float)370, (float)(310 + _tween.Location.Y)), Color.White);
+      spriteBatch.Draw(LevelPage.Instance._textures[10], new Vector2(370, 310 + _tween.Location.Y), Color.White);
       base.Draw(gameTime);
     }
 
@@ -108,8 +108,8 @@ namespace Shared
         {
           // The hit size is taken from the current frame at the same 0.7 scale used when drawing
           // it.
-          int width = (int)((float)GamePlay._sprites["videonex" + video_frame]._source.Width*0.7f);
-          int height = (int)((float)GamePlay._sprites["videonex" + video_frame]._source.Height * 0.7f);
+          int width = (int)(GamePlay._sprites["videonex" + video_frame]._source.Width*0.7f);
+          int height = (int)(GamePlay._sprites["videonex" + video_frame]._source.Height * 0.7f);
           if (screenManager.checkPoints(new Rectangle((Device_Width-width)/2 ,480,width,height)))
           {
             // ShowRewardedVideo is posted to the activity's UI thread instead of being called

@@ -537,14 +537,9 @@ namespace Shared
         {
             // Only a true value for isPreviousScreenFaded keeps the current drawn screen as the
             // backdrop. False clears the backdrop.
-            Boolean _fading = true;
-
             if (isPreviousScreenFaded)
             {
-                if (isPreviousScreenFaded == _fading)
-                {
-                    fadedGameScreen = drawableGameScreen;
-                }
+                fadedGameScreen = drawableGameScreen;
             }
             else
             {
@@ -560,7 +555,6 @@ namespace Shared
                 ScreenInstance.LoadContent();
                 updateableGameScreen = ScreenInstance;
                 updateableGameScreen.Initialize();
-                int wordListCount = updateableGameScreen.wordsList.Count;
             }
 
             updateableGameScreen = ScreenInstance;

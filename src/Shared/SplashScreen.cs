@@ -75,7 +75,7 @@ namespace Shared
         public override void Draw(GameTime gameTime)
         {
             screenManager.spriteBatch.Draw(Logo, Rectangle(0, 0, Device_Width, Device_Height), Color.White);
-            screenManager.spriteBatch.Draw(GamePlay.Instance._animation_assets[0], Vector2(Device_Width / 2, Device_Height/2- 3), new Rectangle?(Toy_Blast.GamePlay._sprites["logo12"]._source), Color.White, Toy_Blast.GamePlay._sprites["logo12"].angle, Toy_Blast.GamePlay._sprites["logo12"].center, 1f, SpriteEffects.None, 0.0f);
+            screenManager.spriteBatch.Draw(GamePlay.Instance._animation_assets[0], Vector2(Device_Width / 2, Device_Height/2- 3), Toy_Blast.GamePlay._sprites["logo12"]._source, Color.White, Toy_Blast.GamePlay._sprites["logo12"].angle, Toy_Blast.GamePlay._sprites["logo12"].center, 1f, SpriteEffects.None, 0.0f);
 
             _logo_anim.Draw(screenManager.spriteBatch, 0, Vector2(Device_Width / 2, Device_Height / 2 - 3), 1f);
             screenManager.spriteBatch.DrawString(gameFont, "Loading.." + progressvalue + "%", Vector2((Device_Width - 0.5f * gameFont.MeasureString("Loading.." + progressvalue + "%").X) / 2, 600), Color.Gray, 0, Vector2(0, 0), 0.5f, SpriteEffects.None, 0f);

@@ -146,7 +146,7 @@ namespace Toy_Blast
                             ( Device_Height - MainPage.Instance.button.Height) / 2 +250 - MainPage.Instance.button.Height/2,  MainPage.Instance.button.Width, MainPage.Instance.button.Height)))
                         {
 
-                            ((Android.App.Activity)screenManager._activiy).RunOnUiThread(screenManager.ShowRewardedVideo);
+                            screenManager._activiy.RunOnUiThread(screenManager.ShowRewardedVideo);
                           
                         }
                      
