@@ -46,17 +46,17 @@ namespace Shared
 
 			// Entry point of game
 
-			var g = new Start();
+			var game = new Start();
 			// The game's own view is taken from its services and set as the content before Run, so
 			// the ad layouts added later sit on top of it.
-			SetContentView((View)g.Services.GetService(typeof(View)));
+			SetContentView((View)game.Services.GetService(typeof(View)));
 			Do_full_screen ();
 			if (myfacebookvar == null) {
 				myfacebookvar = new FacebookIntegration (this);
 				myfacebookvar.FaceBookInitialization ();
 			}
 				
-			g.Run();
+			game.Run();
 			// KeepScreenOn stops the display from sleeping while the game runs.
 			Window.SetFlags(Android.Views.WindowManagerFlags.KeepScreenOn, Android.Views.WindowManagerFlags.KeepScreenOn);
 

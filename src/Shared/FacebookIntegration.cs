@@ -129,9 +129,9 @@ namespace Shared
             // WebClient_DownloadDataCompleted.
             if (profilePictureUri != "")
             {
-                WebClient myWebClient1 = new WebClient();
-                myWebClient1.DownloadDataCompleted += new DownloadDataCompletedEventHandler(WebClient_DownloadDataCompleted);
-                myWebClient1.DownloadDataAsync(new Uri(profilePictureUri));
+                WebClient webClient = new WebClient();
+                webClient.DownloadDataCompleted += new DownloadDataCompletedEventHandler(WebClient_DownloadDataCompleted);
+                webClient.DownloadDataAsync(new Uri(profilePictureUri));
             }
         }
 
@@ -206,10 +206,10 @@ namespace Shared
         {
             try
             {
-                // Keys = null fetches every stored key; OnGetDataComplete1 picks out
+                // Keys = null fetches every stored key; OnProfilePictureDataComplete picks out
                 // profile_picture.
                 var request = new GetUserDataRequest() { Keys = null };
-                PlayFabClientAPI.GetUserDataAsync(request).ContinueWith(OnGetDataComplete1);
+                PlayFabClientAPI.GetUserDataAsync(request).ContinueWith(OnProfilePictureDataComplete);
             }
             catch
             { 
@@ -221,7 +221,7 @@ namespace Shared
         /// </summary>
         /// <param name="task">Task.</param>
 
-        private void OnGetDataComplete1(Task<PlayFabResult<GetUserDataResult>> task)
+        private void OnProfilePictureDataComplete(Task<PlayFabResult<GetUserDataResult>> task)
         {
             // If there is no profile_picture key, nothing is downloaded.
             if (task.Result.Result != null)

@@ -38,8 +38,8 @@ namespace Shared
         /// <summary>The last gesture read, which every hit test of ScreenManager looks at.</summary>
         protected GestureSample gesture
         {
-            get { return ScreenManager.gesture1; }
-            set { ScreenManager.gesture1 = value; }
+            get { return ScreenManager.lastGesture; }
+            set { ScreenManager.lastGesture = value; }
         }
 
         protected SpriteBatch spriteBatch { get { return screenManager.spriteBatch; } }

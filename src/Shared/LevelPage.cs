@@ -86,7 +86,7 @@ namespace Shared
         /// Horizontal shift for centring a level number, indexed by digit count minus one. It holds
         /// entries for one-, two- and three-digit numbers.
         /// </summary>
-        float[] _gar_number = new float[] { 0, 7, 12 };
+        float[] _number_shift = new float[] { 0, 7, 12 };
 
         int button_height = 35;
         int button_width = 35;
@@ -800,10 +800,10 @@ namespace Shared
                 {
                     // Keys drop the .png suffix, so lookups such as "Rotor" use bare names.
                     String key = (kvp.Key).Replace(".png", "");
-                    SpriteReader.PList a = (SpriteReader.PList)_framesArray[kvp.Key];
+                    SpriteReader.PList frameData = (SpriteReader.PList)_framesArray[kvp.Key];
 
-                    String frame = (String)a["frame"];
-                    Boolean rotated = (Boolean)a["rotated"];
+                    String frame = (String)frameData["frame"];
+                    Boolean rotated = (Boolean)frameData["rotated"];
                     if (fileArrays[i] == "bubble_animation.xml")
                         GamePlay._sprites.Add(key, new SpriteReader.SpriteFrame(frame, rotated, false, true));
                     else
@@ -828,10 +828,10 @@ namespace Shared
                 foreach (var kvp in _framesArray)
                 {
                     String key = (kvp.Key).Replace(".png", "");
-                    SpriteReader.PList a = (SpriteReader.PList)_framesArray[kvp.Key];
+                    SpriteReader.PList frameData = (SpriteReader.PList)_framesArray[kvp.Key];
 
-                    String frame = (String)a["textureRect"];
-                    Boolean rotated = (Boolean)a["textureRotated"];
+                    String frame = (String)frameData["textureRect"];
+                    Boolean rotated = (Boolean)frameData["textureRotated"];
 
                     GamePlay._sprites.Add(key, new SpriteReader.SpriteFrame(frame, rotated, false, false));
                 }
@@ -965,14 +965,14 @@ namespace Shared
         {
             for (int i = 0; i < Max_Level; i++)
             {
-                int myLevelState = initialNumber_of_page + (i + 1);
-                if (MainPage.LevelNumber >= myLevelState)
+                int levelNumber = initialNumber_of_page + (i + 1);
+                if (MainPage.LevelNumber >= levelNumber)
                 {
                     spriteBatch.Draw(Toy_Blast.GamePlay.Instance._assets[29], _levelPositions[i] + Vector2(0, CurrentYCord), null, Color.White,
                      0.0f, new Vector2(Toy_Blast.GamePlay.Instance._assets[29].Width / 2, Toy_Blast.GamePlay.Instance._assets[29].Height / 2), level_button_scale, SpriteEffects.None, 0.0f);
                     // The star list is indexed by global level minus one. Values 1 to 3 draw that
                     // many stars; any other value draws none.
-                    switch (MainPage.Instance.adventure_starList_[myLevelState - 1])
+                    switch (MainPage.Instance.adventure_starList_[levelNumber - 1])
                     {
                         case 1:
                             spriteBatch.Draw(Toy_Blast.GamePlay.Instance.SpriteArray[36], _levelPositions[i] + Vector2(0, CurrentYCord + 15), null, Color.White,
@@ -993,17 +993,17 @@ namespace Shared
                                 0.0f, new Vector2(13, 13), 0.55f, SpriteEffects.None, 0.0f);
                             break;
                     }
-                    string myTexture = (myLevelState) + "";
+                    string levelText = (levelNumber) + "";
                     // Digits are shifted left by the width chosen for the digit count, and up 21
                     // px, so the number sits centred on the button.
-                    this.DrawNumber(myTexture, "white_", _levelPositions[i] + Vector2(0, CurrentYCord) - new Vector2(_gar_number[myTexture.Length - 1], 21), 15);//Draw the actual level number
+                    this.DrawNumber(levelText, "white_", _levelPositions[i] + Vector2(0, CurrentYCord) - new Vector2(_number_shift[levelText.Length - 1], 21), 15);//Draw the actual level number
                 }
                 else
                 {
                     spriteBatch.Draw(Toy_Blast.GamePlay.Instance._assets[30], _levelPositions[i] + Vector2(0, CurrentYCord), null, Color.White,
                         0.0f, new Vector2(Toy_Blast.GamePlay.Instance._assets[30].Width / 2, Toy_Blast.GamePlay.Instance._assets[30].Height / 2), level_button_scale, SpriteEffects.None, 0.0f);
-                    string myTexture = (myLevelState) + "";
-                    this.DrawNumber(myTexture, "gray_", _levelPositions[i] + Vector2(0, CurrentYCord) - new Vector2(_gar_number[myTexture.Length - 1], 21), 12);
+                    string levelText = (levelNumber) + "";
+                    this.DrawNumber(levelText, "gray_", _levelPositions[i] + Vector2(0, CurrentYCord) - new Vector2(_number_shift[levelText.Length - 1], 21), 12);
                 }
             }
         }
@@ -1074,8 +1074,8 @@ namespace Shared
             spriteBatch.Draw(star[1], Vector2(493, 145) + _tweenObject.Location, null, Color.White, MathHelper.ToRadians(16), new Vector2(star[1].Width / 2, star[1].Height / 2), 0.5f, SpriteEffects.None, 0.0f);
 
             // Global level minus one, as in DrawLevel.
-            int score = MainPage.Instance.adventure_starList_[calculateLevel - 1];
-            switch (score)
+            int starCount = MainPage.Instance.adventure_starList_[calculateLevel - 1];
+            switch (starCount)
             {
                 case 1:
                     spriteBatch.Draw(star[0], Vector2(305, 145) + _tweenObject.Location, null, Color.White, MathHelper.ToRadians(-13), new Vector2(star[0].Width / 2, star[0].Height / 2), 0.5f, SpriteEffects.None, 0.0f);
@@ -1206,8 +1206,8 @@ namespace Shared
             spriteBatch.Draw(star[1], Vector2(239, 235) + _tweenObject.Location, null, Color.White, MathHelper.ToRadians(0), new Vector2(star[1].Width / 2, star[1].Height / 2), 1f, SpriteEffects.None, 0.0f);
             spriteBatch.Draw(star[1], Vector2(338, 275) + _tweenObject.Location, null, Color.White, MathHelper.ToRadians(16), new Vector2(star[1].Width / 2, star[1].Height / 2), 1f, SpriteEffects.None, 0.0f);
 
-            int score = MainPage.Instance.adventure_starList_[calculateLevel - 1];
-            switch (score)
+            int starCount = MainPage.Instance.adventure_starList_[calculateLevel - 1];
+            switch (starCount)
             {
                 case 1:
                     spriteBatch.Draw(star[0], Vector2(140, 275) + _tweenObject.Location, null, Color.White, MathHelper.ToRadians(-13), 

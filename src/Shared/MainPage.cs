@@ -500,10 +500,10 @@ namespace Shared
             }
 
             IList<tblScore> levelInfo = null;
-            IList<tblStar> levelInfo1 = null;
+            IList<tblStar> starInfo = null;
             DatabaseHelperClass objDatabaseHelper = new DatabaseHelperClass();
             levelInfo = objDatabaseHelper.ReadModeInformation();
-            levelInfo1 = objDatabaseHelper.ReadLevelInformation();
+            starInfo = objDatabaseHelper.ReadLevelInformation();
 
             // The first row holds the saved settings. An empty field falls back to a default: On
             // for sound and music, 0 for Review and Launch, and -1 for language. Any other
@@ -561,20 +561,20 @@ namespace Shared
 
             }
 
-            if (levelInfo1.Count > 0)
+            if (starInfo.Count > 0)
             {
-                for (int i = 0; i < levelInfo1.Count; i++)
+                for (int i = 0; i < starInfo.Count; i++)
                 {
                     // When a star or score field is empty, the code zeroes slot i by row position,
                     // but a filled field is written to slot Level - 1. Row order and level number
                     // can differ, so these two paths may touch different slots.
-                    if (levelInfo1[i].Star == "") Instance.adventure_starList_[i] = 0;
+                    if (starInfo[i].Star == "") Instance.adventure_starList_[i] = 0;
                     else
-                        Instance.adventure_starList_[Convert.ToInt32(levelInfo1[i].Level) - 1] = Convert.ToInt32(levelInfo1[i].Star);
+                        Instance.adventure_starList_[Convert.ToInt32(starInfo[i].Level) - 1] = Convert.ToInt32(starInfo[i].Star);
 
-                    if (levelInfo1[i].Score == "") Instance.score_list[i] = 0;
+                    if (starInfo[i].Score == "") Instance.score_list[i] = 0;
                     else
-                        Instance.score_list[Convert.ToInt32(levelInfo1[i].Level) - 1] = Convert.ToInt32(levelInfo1[i].Score);
+                        Instance.score_list[Convert.ToInt32(starInfo[i].Level) - 1] = Convert.ToInt32(starInfo[i].Score);
                 }
             }
 

@@ -56,7 +56,7 @@ namespace Shared
         {
 
         }
-        public void Update(float dt, int @remove)
+        public void Update(float dt, int remove)
         {
             // Moves a fixed 5 px per call regardless of dt. It stops once the next step would pass
             // -100 or width + 100, so the pet parks just off-screen instead of wrapping.

@@ -58,10 +58,10 @@ namespace Shared
         public static SpriteFont GameFont;
         public static SpriteFont ArialFont;
         public MonoGame.Extended.BitmapFonts.BitmapFont _newFont;
-        public static GestureSample gesture1;
+        public static GestureSample lastGesture;
         public Texture2D blank;
         public static Texture2D massageBox;
-        public static MouseState mouseState1;
+        public static MouseState mouseState;
         public TweenManager tweenManager;
         /// <summary>
         /// updateableGameScreen gets input and Update, drawableGameScreen is drawn on top, and
@@ -87,7 +87,7 @@ namespace Shared
         public static float _backgoundScale = 1;
         private static List<string> workingList = new List<string>();
 
-        private System.Timers.Timer t;
+        private System.Timers.Timer adTimer;
         AdManager _ads;
         int bannerAdCount;
         public AdRequest _bannerAd;
@@ -137,12 +137,12 @@ namespace Shared
             #region Timer_Initialise
             // The timer is created only once, so calling Initialize again does not add a second
             // Elapsed handler.
-            if (t == null)
+            if (adTimer == null)
             {
-                t = new System.Timers.Timer();
-                t.Interval = 1000;
-                t.Elapsed += t_Elapsed;
-                t.Start();
+                adTimer = new System.Timers.Timer();
+                adTimer.Interval = 1000;
+                adTimer.Elapsed += adTimer_Elapsed;
+                adTimer.Start();
             }
             #endregion
 
@@ -161,7 +161,7 @@ namespace Shared
         /// Runs on a timer thread, not the game thread. Any exception is swallowed so that an ad
         /// failure cannot end the process.
         /// </summary>
-        protected void t_Elapsed(object sender, ElapsedEventArgs e)
+        protected void adTimer_Elapsed(object sender, ElapsedEventArgs e)
         {           
             try
             {
@@ -596,13 +596,13 @@ namespace Shared
         {
             // Tests the last stored gesture after converting it through the camera into virtual
             // coordinates.
-            Vector2 position = _camera.ScreenToWorld(gesture1.Position);
+            Vector2 position = _camera.ScreenToWorld(lastGesture.Position);
 
             return (rectangleName.Contains(Convert.ToInt32(position.X),Convert.ToInt32(position.Y)));
         }
         public bool checkPoints(Vector2 vectorName, int assets_Width,int assets_height)
         {
-            Vector2 position = _camera.ScreenToWorld(gesture1.Position);
+            Vector2 position = _camera.ScreenToWorld(lastGesture.Position);
 
             // Strict comparisons, so a touch exactly on an edge counts as outside.
             if (position.X > vectorName.X && position.X < (vectorName.X + assets_Width))

@@ -17,9 +17,9 @@ namespace SpriteReader
 
         public SpriteFrame(string frameRect, bool rotated, bool trimmed, bool isAnimation)
         {
-            string[] n = frameRect.Replace("{", "").Replace("}", "").Split(',');
-            int x = int.Parse(n[0].Trim(), CultureInfo.InvariantCulture), y = int.Parse(n[1].Trim(), CultureInfo.InvariantCulture);
-            int w = int.Parse(n[2].Trim(), CultureInfo.InvariantCulture), h = int.Parse(n[3].Trim(), CultureInfo.InvariantCulture);
+            string[] parts = frameRect.Replace("{", "").Replace("}", "").Split(',');
+            int x = int.Parse(parts[0].Trim(), CultureInfo.InvariantCulture), y = int.Parse(parts[1].Trim(), CultureInfo.InvariantCulture);
+            int w = int.Parse(parts[2].Trim(), CultureInfo.InvariantCulture), h = int.Parse(parts[3].Trim(), CultureInfo.InvariantCulture);
             _source = rotated ? new Rectangle(x, y, h, w) : new Rectangle(x, y, w, h);
             angle = rotated ? MathHelper.ToRadians(-90) : 0f;
             center = new Vector2(_source.Width / 2f, _source.Height / 2f);

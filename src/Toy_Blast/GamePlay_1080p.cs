@@ -121,11 +121,11 @@ namespace Toy_Blast
                                         temp_move_index_matrix[i, l] = 0;
                                         break;
                                     }
-                                    // NotInNewElements returns true when the cell is already
+                                    // IsInNewElements returns true when the cell is already
                                     // listed. A piece that is not listed yet is added as a new
                                     // block dropping countGap rows, and its board cell is blanked
                                     // so it is drawn only by the drop animation.
-                                    if (!NotInNewElements(n, l))
+                                    if (!IsInNewElements(n, l))
                                     {
                                         _list_of_new_created_blocks.Add(new NewBlock(n, l, countGap, true));
                                         _matrix[n, l] = "Blank";
@@ -185,7 +185,7 @@ namespace Toy_Blast
                     if (temp_calculation_matrix[i, l] == "Blank")
                     {
                         countGap = 1;
-                        if (!isFixedAvailable_In_Col(i, l) && !NotInNewElements(i, l))
+                        if (!isFixedAvailable_In_Col(i, l) && !IsInNewElements(i, l))
                         {
                                 _list_of_new_created_blocks.Add(new NewBlock(i, l, countGap, false));
                         }
@@ -211,7 +211,7 @@ namespace Toy_Blast
         /// Returns true when the cell is already a destination in _list_of_new_created_blocks.
         /// Callers negate it to avoid queuing the same cell twice.
         /// </summary>
-        private bool NotInNewElements(int row, int col)
+        private bool IsInNewElements(int row, int col)
         {
             for (int i = 0; i < _list_of_new_created_blocks.Count; i++)
             {
@@ -436,7 +436,7 @@ namespace Toy_Blast
             for (int i = 0; i < rows; i++)
             {
                 if (_matrix[i, col] != "None" && _matrix[i, col] != "Blank")
-                    if (!NotInMatchedBlocks(i, col))
+                    if (!IsInMatchedBlocks(i, col))
                         _listOfMatchedBlock.Add(new Block(i, col, "Vertical_Blast" + bullet_number));
             }
         }
@@ -490,7 +490,7 @@ namespace Toy_Blast
             for (int i = 0; i < cols; i++)
             {
                 if (_matrix[row, i] != "None" && _matrix[row, i] != "Blank")
-                    if (!NotInMatchedBlocks(row, i))
+                    if (!IsInMatchedBlocks(row, i))
                         _listOfMatchedBlock.Add(new Block(row, i, "Horizontal_Blast" + bullet_number));
             }
         }
@@ -501,7 +501,7 @@ namespace Toy_Blast
         /// </summary>
         public void BombGemDeletion(int row, int col, bool canCheckForCollect)
         {
-            if (!NotInMergedAction(row, col))
+            if (!IsInMergedAction(row, col))
                 _list_Of_Merge_Power.Add(new Merge_Power_Action(row, col, "Bomb", "", -1, canCheckForCollect));
         }
 
@@ -537,7 +537,7 @@ namespace Toy_Blast
                         }
                         else
                         {
-                            if (!NotInMatchedBlocks(i, j))
+                            if (!IsInMatchedBlocks(i, j))
                                 toRemove.Add(new Block(i, j, "Bomb_Blast"));
                         }
                     }
@@ -560,12 +560,12 @@ namespace Toy_Blast
             if (line_Bullets.Count == 0)
                 canSetMoveindexMatrix = true;
 
-            int id1 = -1;
+            int bubble_id = -1;
             if (_Bubble_matrix[row, col])
             {
-                if (ResourcesToCollect("Bubble", out id1))
+                if (ResourcesToCollect("Bubble", out bubble_id))
                 {
-                    Instance._listOfCollect.Add(new Collect(row, col, id1, (int)TextureAtlases.GameSpriteSheet, "Bubble", _image_mapping_data["Bubble"].scale, 0));
+                    Instance._listOfCollect.Add(new Collect(row, col, bubble_id, (int)TextureAtlases.GameSpriteSheet, "Bubble", _image_mapping_data["Bubble"].scale, 0));
                 }
                 _xml_animations.Add(new Xml_Animation(row, col, "bubble", true));
                 _Bubble_matrix[row, col] = false;
@@ -587,7 +587,7 @@ namespace Toy_Blast
                 {
                     if (i >= 0 && i < rows && j >= 0 && j < cols && _matrix[i, j] != "None" && _matrix[i, j] != "Blank" && !_matrix[i, j].Contains("Move_Toy"))
                     {
-                        if (!NotInMatchedBlocks(i, j))
+                        if (!IsInMatchedBlocks(i, j))
                         {
                             _listOfMatchedBlock.Add(new Block(i, j, ""));
                         }

@@ -596,7 +596,7 @@ namespace Toy_Blast
         }
 
         /// <summary>True when the cell is already marked in _listOfMatchedBlock.</summary>
-        bool NotInMatchedBlocks(int row, int col)
+        bool IsInMatchedBlocks(int row, int col)
         {
             for (int i = 0; i < _listOfMatchedBlock.Count; i++)
             {
@@ -607,7 +607,7 @@ namespace Toy_Blast
         }
 
         /// <summary>True when a blast is already queued on the cell.</summary>
-        bool NotInMergedAction(int row, int col)
+        bool IsInMergedAction(int row, int col)
         {
             for (int i = 0; i < _list_Of_Merge_Power.Count; i++)
             {
